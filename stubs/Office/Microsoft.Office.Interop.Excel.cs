@@ -13,7 +13,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// Local COM interop declaration matched to Excel's Workbooks collection by its interface GUID
 	/// through TypeIdentifier, so only the members declared here can be called through it.
 	/// </summary>
-	[TypeIdentifier()]
 	[ComImport()]
 	[Guid("000208DB-0000-0000-C000-000000000046")]
 	public interface Workbooks : IEnumerable
@@ -50,7 +49,6 @@ namespace Microsoft.Office.Interop.Excel
 	/// The workbook interface keeps only the members this plug-in uses, and their DispIds must
 	/// match Excel's so late-bound calls reach the right member.
 	/// </summary>
-	[TypeIdentifier()]
 	[ComImport()]
 	[Guid("000208DA-0000-0000-C000-000000000046")]
 	public interface _Workbook

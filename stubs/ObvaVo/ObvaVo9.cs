@@ -3,6 +3,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 
+// Stand-in for ObvaVo's type library ObvaVo9 (the takeoff program, which can't be had here): the
+// project's own declarations of it, implemented in ObvaVo.cs by an in-memory job kept in a file.
+
 namespace ObvaVo9
 {
 	/// <summary>
@@ -10,7 +13,6 @@ namespace ObvaVo9
 	/// the host's own.
 	/// </summary>
 	[Guid("037C8C66-2738-490D-953C-EA6F211A56F0")]
-	[TypeIdentifier()]
 	[ComImport()]
 	public interface IItem
 	{
@@ -93,13 +95,24 @@ namespace ObvaVo9
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		[return: MarshalAs(UnmanagedType.BStr)]
 		string GUID();
+
+		// Further members that the project calls, declared as the ObvaVo stand-in implements them.
+		string ItemType { get; }
+		Item ParentItem();
+		bool HasChildren();
+		Item GetItem(string Name);
+		int PropertyCount();
+		PropertyObject get_PropertyItem(int Index);
+		void DeleteProperty(string PropertyName);
+		string GetPropertyFormula(string PropertyName);
+		bool GetPropertyResultAsBoolean(string PropertyName);
+		int GetPropertyResultAsInteger(string PropertyName);
 	}
 
 	/// <summary>
 	/// The values are sent to the host as integers, so they must stay exactly as numbered; adding,
 	/// removing or reordering members changes what the host receives.
 	/// </summary>
-	[TypeIdentifier("60a9c20e-de24-420d-b22e-c43286cc9aa6", "ObvaVo9.PropertyTypes")]
 	[Guid("08DCB364-32AF-4936-A2EC-F0E0D9134B82")]
 	public enum PropertyTypes
 	{
