@@ -7,11 +7,14 @@ using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
 
+// Part of the Excel stand-in (Excel, a host program, can't be had here): the project's own
+// declarations of two of Excel's interfaces, implemented in Excel.cs by a plain in-memory Excel.
+
 namespace Microsoft.Office.Interop.Excel
 {
 	/// <summary>
-	/// Local COM interop declaration matched to Excel's Workbooks collection by its interface GUID
-	/// through TypeIdentifier, so only the members declared here can be called through it.
+	/// Local COM interop declaration matched to Excel's Workbooks collection by its interface GUID,
+	/// so only the members declared here can be called through it.
 	/// </summary>
 	[ComImport()]
 	[Guid("000208DB-0000-0000-C000-000000000046")]
@@ -21,6 +24,8 @@ namespace Microsoft.Office.Interop.Excel
 		[LCIDConversion(0)]
 		[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
 		void Close();
+
+		Excel.Workbook Add([Optional] object Template);
 		
 		/// <summary>
 		/// The index is passed as a VARIANT, so it may be a 1-based position or a workbook name.
@@ -63,7 +68,7 @@ namespace Microsoft.Office.Interop.Excel
 		/// late binding or reflection.
 		/// </summary>
 		[DispId(1177)]
-		object CustomDocumentProperties
+		dynamic CustomDocumentProperties
 		{
 			[DispId(1177)]
 			[MethodImpl(MethodImplOptions.InternalCall, MethodCodeType=MethodCodeType.Runtime)]
