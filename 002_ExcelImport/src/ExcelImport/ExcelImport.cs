@@ -19,12 +19,14 @@ namespace ExcelImport
 
         private ExcelService ExcelService { get; set; }
 
+        private ObvavoService PsService { get; set; }
+
         public void Import(string filePath)
         {
-            // The file path constructor never sets the services, so this import always talks to
-            // ObvaVo directly.
+            // The file path constructor never sets the services, so this import talks to ObvaVo
+            // directly, through the overload that takes the progress form.
             var importService = new ImportService(filePath);
-            importService.ImportToObvaVo();
+            importService.ImportToObvaVo(null);
         }
 
         public void Import()

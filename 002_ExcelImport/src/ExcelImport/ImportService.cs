@@ -49,6 +49,11 @@ namespace ExcelImport
         private ExcelService ExcelService { get; set; }
 
         /// <summary>
+        /// Set only by the add-in constructor, beside ExcelService.
+        /// </summary>
+        private ObvavoService PsService { get; set; }
+
+        /// <summary>
         /// Null when built from services, which is how WriteObvavoItem chooses between ObvaVo
         /// and PsService.
         /// </summary>
