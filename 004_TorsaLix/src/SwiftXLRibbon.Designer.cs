@@ -239,6 +239,17 @@ namespace TorsaLix
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup utilitiesGroup;
         internal Microsoft.Office.Tools.Ribbon.RibbonTab ObvaVo;
         internal Microsoft.Office.Tools.Ribbon.RibbonGroup Export;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton ConnectButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton UnlinkButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton AreaTakeoff;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton LinearTakeoff;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton SegmentTakeoff;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton CountTakeoff;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton ContinueWithButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton NewSectionButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton GotoPageButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton SelectExistingItemButton;
+        internal Microsoft.Office.Tools.Ribbon.RibbonButton exportButton;
     }
 
     [System.Diagnostics.DebuggerNonUserCode()]

@@ -30,15 +30,18 @@ namespace Microsoft.Office.Core
 
     public class CommandBar
     {
-        /// <summary>A bar with Excel's built-in buttons; its Delete button runs the given action unless a handler cancels it.</summary>
-        public CommandBar(string name, Action delete = null)
+        /// <summary>
+        /// A bar with Excel's built-in buttons; its Delete button, with the given Id, runs the given
+        /// action unless a handler cancels it.
+        /// </summary>
+        public CommandBar(string name, int deleteId = 0, Action delete = null)
         {
             Name = name;
             Controls = new CommandBarControls(this);
             if (delete == null) return;
             foreach (var caption in new[] { "Cu&t", "&Copy", "&Paste", "&Insert", "&Delete", "Clear Co&ntents" })
             {
-                var button = (CommandBarButton)Controls.Add(MsoControlType.msoControlButton, Controls.Count + 2);
+                var button = (CommandBarButton)Controls.Add(MsoControlType.msoControlButton, caption == "&Delete" ? deleteId : Controls.Count + 2);
                 button.Caption = caption;
                 if (caption == "&Delete") button.DefaultAction = delete;
             }

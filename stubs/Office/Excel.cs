@@ -28,6 +28,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public delegate void AppEvents_WorkbookActivateEventHandler(Workbook Wb);
     public delegate void AppEvents_WorkbookBeforeSaveEventHandler(Workbook Wb, bool SaveAsUI, ref bool Cancel);
+    public delegate void AppEvents_WorkbookAfterSaveEventHandler(Workbook Wb, bool Success);
     public delegate void AppEvents_WorkbookBeforeCloseEventHandler(Workbook Wb, ref bool Cancel);
     public delegate void AppEvents_SheetChangeEventHandler(object Sh, XlRange Target);
     public delegate void AppEvents_SheetSelectionChangeEventHandler(object Sh, XlRange Target);
@@ -45,13 +46,14 @@ namespace Microsoft.Office.Interop.Excel
         public Application()
         {
             Workbooks = new WorkbooksClass(this);
-            CommandBars = new CommandBars(new CommandBar("Cell", () => Selection.EntireRow.Delete()),
-                new CommandBar("Column", () => Selection.EntireColumn.Delete()),
-                new CommandBar("Row", () => Selection.EntireRow.Delete()));
+            CommandBars = new CommandBars(new CommandBar("Cell", 292, () => Selection.EntireRow.Delete()),
+                new CommandBar("Column", 294, () => Selection.EntireColumn.Delete()),
+                new CommandBar("Row", 293, () => Selection.EntireRow.Delete()));
         }
 
         public event AppEvents_WorkbookActivateEventHandler WorkbookActivate;
         public event AppEvents_WorkbookBeforeSaveEventHandler WorkbookBeforeSave;
+        public event AppEvents_WorkbookAfterSaveEventHandler WorkbookAfterSave;
         public event AppEvents_WorkbookBeforeCloseEventHandler WorkbookBeforeClose;
         public event AppEvents_SheetChangeEventHandler SheetChange;
         public event AppEvents_SheetSelectionChangeEventHandler SheetSelectionChange;
@@ -108,6 +110,8 @@ namespace Microsoft.Office.Interop.Excel
             WorkbookBeforeSave?.Invoke(wb, false, ref cancel);
             return !cancel;
         }
+
+        internal void OnWorkbookAfterSave(Workbook wb) => WorkbookAfterSave?.Invoke(wb, true);
 
         internal bool OnWorkbookBeforeClose(Workbook wb)
         {
@@ -209,6 +213,7 @@ namespace Microsoft.Office.Interop.Excel
                 ((DocumentProperties)CustomDocumentProperties).Cast<DocumentProperty>().Select(p => new XElement("Property", new XAttribute("Name", p.Name), new XAttribute("Value", p.Value))),
                 CustomXMLParts.Cast<CustomXMLPart>().Select(p => new XElement("Part", new XAttribute("Id", p.Id), p.XML)),
                 Sheets.Cast<Worksheet>().Select(s => s.ToXml())).Save(FullName);
+            Application.OnWorkbookAfterSave(this);
         }
 
         internal static Workbook Load(Application application, string fullName)

@@ -70,6 +70,12 @@ namespace PsService
             }
         }
 
+        public List<string> GetPropertyNames(string itemGuid)
+        {
+            using (var controller = new PropertyObjectModelController(Obvavo, IsConnected))
+                return controller.GetPropertyNames(itemGuid);
+        }
+
         /// <summary>
         /// Attaches to ObvaVo and listens to its job events; with a job GUID, that job becomes the
         /// open one. False when ObvaVo doesn't run or the job can't be opened.

@@ -65,6 +65,8 @@ namespace TorsaLix.Controllers
 
         private ObvavoService ObvavoService { get; }
 
+        private ExcelService ExcelService { get; }
+
         [UsedImplicitly] private ImportService ImportService { get; set; }
 
         public bool IsConnected

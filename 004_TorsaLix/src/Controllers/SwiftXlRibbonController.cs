@@ -28,6 +28,8 @@ namespace TorsaLix.Controllers
 
         private ObvavoService PsService { get; }
 
+        private ExcelService ExcelService { get; }
+
         private static SwiftXlRibbon Ribbon
         {
             get

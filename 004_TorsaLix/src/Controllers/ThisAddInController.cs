@@ -27,6 +27,8 @@ namespace TorsaLix.Controllers
 
         private ObvavoService PsService { get; }
 
+        private ExcelService ExcelService { get; }
+
         private ExcelContextMenuController ContextMenuController { get; }
 
         private SwiftXlRibbonController RibbonController { get; }

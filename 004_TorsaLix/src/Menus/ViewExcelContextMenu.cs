@@ -50,6 +50,39 @@ namespace TorsaLix.Menus
 
         #endregion
 
+        /// <summary>
+        /// Builds the ObvaVo popup with its buttons, each with its Click handler, and hooks the
+        /// built-in Delete buttons of the Cell, Column and Row bars.
+        /// </summary>
+        private void InitializeDefaultContextMenu()
+        {
+            _obvavoMenu = GetParentButton();
+            _continueWithButton = GetCreateButton(Resources.ContinueWithCaption);
+            _continueWithButton.Click += ContinueWithButton_Click;
+            _areaButton = GetCreateButton(Resources.AreaTakeoff);
+            _linearButton = GetCreateButton(Resources.LinearTakeoff);
+            _segmentButton = GetCreateButton(Resources.SegmentTakeoff);
+            _countButton = GetCreateButton(Resources.CountTakeoff);
+            foreach (var digitizer in new[] { _areaButton, _linearButton, _segmentButton, _countButton })
+                digitizer.Click += Digitizer_Click;
+            _selectExistingItemButton = GetCreateButton(Resources.SelectExistingItem);
+            _selectExistingItemButton.Click += SelectExistingItemButton_Click;
+            _goToPageButton = GetCreateButton(Resources.ButtonCaptionGoToPage);
+            _goToPageButton.Click += GoToPageButton_Click;
+            _connectButton = GetCreateButton(Resources.ButtonCaptionConnect);
+            _connectButton.Click += _connectButton_Click;
+            _unlinkButton = GetCreateButton(Resources.ButtonCaptionUnlinkJobFromWorkbook);
+            _unlinkButton.Click += _unlink_Click;
+
+            // Excel's built-in Delete buttons: 292 on the cell menu, 293 on rows, 294 on columns.
+            _deleteCellButton = (CommandBarButton)ContextMenu.FindControl(MsoControlType.msoControlButton, 292);
+            _deleteCellButton.Click += _deleteCellButton_Click;
+            _delRowButton = (CommandBarButton)RowCommandBar.FindControl(MsoControlType.msoControlButton, 293);
+            _delRowButton.Click += DelColOrRange_Click;
+            _delColumnButton = (CommandBarButton)ColumnCommandBar.FindControl(MsoControlType.msoControlButton, 294);
+            _delColumnButton.Click += DelColOrRange_Click;
+        }
+
         private CommandBarButton GetCreateButton(string caption)
         {
             // The lookup passes the caption as the tag argument of FindControl, searching

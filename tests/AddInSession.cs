@@ -1,0 +1,66 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using Microsoft.Office.Core;
+using Microsoft.Office.Tools.Excel;
+using Microsoft.Office.Tools.Ribbon;
+using PsTokenService;
+using TorsaLix;
+using TorsaLix.Menus;
+using Excel = Microsoft.Office.Interop.Excel;
+
+namespace Tests
+{
+    /// <summary>
+    /// Excel (the stand-in) with the add-in loaded as Excel loads it, and what a user does there.
+    /// </summary>
+    public sealed class AddInSession : IDisposable
+    {
+        private const BindingFlags Hidden = BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+
+        public AddInSession()
+        {
+            // A new Excel process loads the add-in afresh, so its static state starts anew.
+            typeof(ViewExcelContextMenu).GetProperty("PopUpButtonCount", Hidden).SetValue(null, 0);
+            AddIn = new ThisAddIn(new ApplicationFactory(Excel), null);
+            AddIn.Load();
+        }
+
+        public Excel.Application Excel { get; } = new Excel.Application();
+
+        public ThisAddIn AddIn { get; }
+
+        public RibbonBase Ribbon => (RibbonBase)AddIn.Ribbons.Single();
+
+        public RibbonButton Button(string label) => Ribbon.Buttons.Single(b => b.Label == label);
+
+        public void Click(string label) => Button(label).PerformClick();
+
+        public CommandBarPopup Menu => (CommandBarPopup)Excel.CommandBars["Cell"].FindControl(Tag: "ObvaVo Takeoff", Recursive: true);
+
+        public CommandBarButton MenuButton(string caption) => Menu.Controls.Cast<CommandBarButton>().Single(b => b.Caption == caption);
+
+        public Excel.Range Cell(string address) => Excel.ActiveSheet.Range[address];
+
+        public Excel.Range Select(string address)
+        {
+            Cell(address).Select();
+            return Cell(address);
+        }
+
+        public string DocumentProperty(string name) =>
+            ((DocumentProperties)Excel.ActiveWorkbook.CustomDocumentProperties).Cast<DocumentProperty>().FirstOrDefault(p => p.Name == name)?.Value;
+
+        /// <summary>The links the workbook holds.</summary>
+        public SwiftTokens SavedLinks => SwiftTokens.FromXml(Excel.ActiveWorkbook.CustomXMLParts.SelectByID(DocumentProperty("LinkedDataId"))?.XML);
+
+        /// <summary>What Windows does when the foreground window changes.</summary>
+        public void ForegroundChanged()
+        {
+            var listeners = typeof(ThisAddIn).GetProperty("WindowListeners", Hidden).GetValue(AddIn);
+            listeners.GetType().GetMethod("EventCallback", Hidden).Invoke(listeners, new object[] { IntPtr.Zero, 3u, IntPtr.Zero, 0, 0, 0, 0 });
+        }
+
+        public void Dispose() => AddIn.Unload();
+    }
+}
