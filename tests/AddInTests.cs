@@ -123,5 +123,190 @@ namespace Tests
                 Assert.Null(job.Item("New Linear"));
             }
         }
+    
+
+        private static (ObvaVoJob, AddInSession) Bound(string address = "$B$3")
+        {
+            var job = new ObvaVoJob();
+            var excel = new AddInSession();
+            excel.Excel.Workbooks.Add();
+            Connect(excel);
+            excel.Select(address);
+            excel.Click("Area");
+            excel.Select(address);
+            return (job, excel);
+        }
+
+        [Fact]
+        public void Job04_ContinueWithGoesOnWithTheCellsItemAndRefreshesItsCells()
+        {
+            var (job, excel) = Bound();
+            using (job)
+            using (excel)
+            {
+                new ObvaVo().GetItem(@"\Job\Takeoff\New Area").SetPropertyFormula("Takeoff", "42");
+
+                excel.Click("Continue With");
+                excel.Click("New Section");
+
+                Assert.Equal(42.0, excel.Cell("$B$3").Value2);
+                Assert.Equal(3, job.Item("New Area").Elements("Item").Count());
+            }
+        }
+
+        [Fact]
+        public void Job05_GoToPageShowsTheChosenPageThatHoldsTheTakeoff()
+        {
+            var (job, excel) = Bound();
+            using (job)
+            using (excel)
+            {
+                new ObvaVo().ShowPage("{A2000000-0000-4000-8000-000000000002}");
+
+                using (var dialogs = new Dialogs((Func<Form, DialogResult>)(form =>
+                {
+                    var pages = Dialogs.All(form).OfType<ListBox>().Single();
+                    Assert.Equal(new[] { "Level 1" }, pages.Items.Cast<string>());
+                    pages.SelectedIndex = 0;
+                    return DialogResult.OK;
+                })))
+                {
+                    excel.Click("Go to Page");
+                    Assert.Equal(new[] { "Select Page" }, dialogs.Shown);
+                }
+
+                Assert.Equal("{A1000000-0000-4000-8000-000000000001}", (string)job.Read().Attribute("Page"));
+            }
+        }
+
+        [Fact]
+        public void Job06_SelectExistingItemBindsTheChosenItemAndProperty()
+        {
+            using (var job = new ObvaVoJob())
+            using (var excel = new AddInSession())
+            {
+                excel.Excel.Workbooks.Add();
+                Connect(excel);
+                excel.Select("$C$4");
+
+                using (new Dialogs((Func<Form, DialogResult>)(form =>
+                {
+                    var tree = Dialogs.All(form).OfType<TreeView>().Single();
+                    tree.SelectedNode = tree.Nodes.Find(Slab, true).Single();
+                    Dialogs.All(form).OfType<ListBox>().Single().SelectedItem = "Takeoff";
+                    return DialogResult.OK;
+                })))
+                    excel.Click("Select Existing Item");
+
+                Assert.Equal(1250.0, excel.Cell("$C$4").Value2);
+                Assert.Equal("Item Name: Slab\nProperty: Takeoff", excel.Cell("$C$4").Comment.Text());
+                Assert.Contains("PropertyName=Takeoff", ObvaVoJob.Formula(job.Item("Slab"), "Sheet1$C$4"));
+            }
+        }
+
+        [Fact]
+        public void Job07_UnlinkAsksTwiceThenTakesTheLinksFromItemsAndWorkbook()
+        {
+            var (job, excel) = Bound();
+            using (job)
+            using (excel)
+            {
+                using (new Dialogs(DialogResult.Yes, DialogResult.No))
+                    excel.Click("Unlink");
+                Assert.NotNull(ObvaVoJob.Formula(job.Item("New Area"), "Sheet1$B$3"));
+
+                using (var dialogs = new Dialogs(DialogResult.Yes, DialogResult.Yes))
+                {
+                    excel.Click("Unlink");
+                    Assert.Equal(new[] { "Linked Job", "Are you sure?" }, dialogs.Shown);
+                }
+
+                Assert.Null(ObvaVoJob.Formula(job.Item("New Area"), "Sheet1$B$3"));
+                Assert.Equal(string.Empty, excel.DocumentProperty("ObvaVoJobName"));
+                Assert.Empty(excel.SavedLinks.Tokens);
+                Assert.Null(ObvaVoJob.Formula(job.Read(), "ExcelWorkbookID"));
+            }
+        }
+
+        [Fact]
+        public void Job08_ExportWritesEveryTokenIntoTheJob()
+        {
+            var (job, excel) = Bound();
+            using (job)
+            using (excel)
+            {
+                excel.Excel.ActiveWorkbook.SaveAs(Path.Combine(Folder, "Export.xlsx"));
+                excel.Select("$B$3");
+
+                excel.Click("Export to ObvaVo");
+
+                Assert.Equal("True", ObvaVoJob.Formula(job.Item("New Area"), "SwiftExcelLinkedItem"));
+                Assert.Equal((string)job.Item("New Area").Attribute("GUID"), excel.SavedLinks.Tokens.Single().Path);
+            }
+        }
+
+        [Fact]
+        public void Job09_TemplateDesignBindsATemplateItemThatSavingKeeps()
+        {
+            using (var job = new ObvaVoJob())
+            using (var excel = new AddInSession())
+            {
+                var file = Path.Combine(Folder, "Design.xltx");
+                excel.Excel.Workbooks.Add();
+                excel.Excel.ActiveWorkbook.SaveAs(file);
+                excel.Select("$B$2").Formula = "Footing A";
+                excel.Select("$C$2");
+                Assert.False(excel.Button("Connect").Enabled);
+
+                using (var dialogs = new Dialogs((Func<Form, DialogResult>)(form =>
+                {
+                    Dialogs.All(form).Single(c => c.Name == "comboBoxFolder").Text = "Foundations";
+                    ((CheckBox)Dialogs.All(form).Single(c => c.Name == "checkBoxFromCell")).Checked = true;
+                    Dialogs.All(form).Single(c => c.Name == "textBoxFromCell").Text = "B2";
+                    return DialogResult.OK;
+                })))
+                {
+                    excel.Click("Linear");
+                    Assert.Equal(new[] { "Template Linear Item" }, dialogs.Shown);
+                }
+                excel.Select("$B$2").Formula = "Footing B";
+                excel.Excel.ActiveWorkbook.Save();
+                excel.Excel.ActiveWorkbook.Close();
+                excel.Excel.Workbooks.Open(file);
+
+                var token = excel.SavedLinks.Tokens.Single();
+                Assert.Equal(new[] { "Footing B", "Linear", "Foundations", "$C$2", "$B$2", "Qty" },
+                    new[] { token.Name, token.DigitizerType, token.TargetFolder, token.Range, token.FromCellAddress, token.PropertyName });
+                Assert.Equal("Item Name: Footing B\nProperty: Qty", excel.Cell("$C$2").Comment.Text());
+                Assert.Null(job.Item("New Linear"));
+            }
+        }
+
+        [Fact]
+        public void Job10_SavingKeepsTheJobLinkAndCellLinksForTheNextOpening()
+        {
+            var file = Path.Combine(Folder, "Saved.xlsx");
+            var (job, excel) = Bound();
+            using (job)
+            {
+                using (excel)
+                {
+                    excel.Excel.ActiveWorkbook.SaveAs(file);
+                    excel.Excel.ActiveWorkbook.Close();
+                    Assert.False(excel.Button("Disconnect").Enabled);
+                }
+
+                using (var again = new AddInSession())
+                {
+                    again.Excel.Workbooks.Open(file);
+                    Connect(again);
+                    again.Select("$B$3");
+
+                    Assert.Equal(new[] { "Sample Job", @"\Job" }, new[] { again.DocumentProperty("ObvaVoJobName"), again.DocumentProperty("ObvaVoJobGuid") });
+                    Assert.Equal("$B$3", again.SavedLinks.Tokens.Single().Range);
+                    Assert.True(again.Button("Continue With").Enabled);
+                }
+            }
+        }
     }
 }

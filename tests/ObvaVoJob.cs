@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Xml.Linq;
 using Xunit;
@@ -21,6 +22,9 @@ namespace Tests
         public ObvaVoJob(bool running = true)
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "job.xml"), JobFile, true);
+            // A new ObvaVo run: nothing listens to its events yet.
+            foreach (var name in new[] { "JobClosed", "JobOpened" })
+                typeof(ObvaVo9.ObvaVo).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Environment.SetEnvironmentVariable("OBVAVO_JOB", JobFile);
             if (!running) return;
             _process = Process.Start("bash", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "run-obvavo.sh"));
