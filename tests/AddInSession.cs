@@ -4,7 +4,9 @@ using System.Reflection;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Excel;
 using Microsoft.Office.Tools.Ribbon;
+using PsService;
 using PsTokenService;
+using TorsaLix.Controllers;
 using TorsaLix;
 using TorsaLix.Menus;
 using Excel = Microsoft.Office.Interop.Excel;
@@ -61,6 +63,12 @@ namespace Tests
             listeners.GetType().GetMethod("EventCallback", Hidden).Invoke(listeners, new object[] { IntPtr.Zero, 3u, IntPtr.Zero, 0, 0, 0, 0 });
         }
 
-        public void Dispose() => AddIn.Unload();
+        /// <summary>Excel shuts down; its process ends, and the add-in's ObvaVo connection with it.</summary>
+        public void Dispose()
+        {
+            AddIn.Unload();
+            var controller = typeof(ThisAddIn).GetProperty("Controller", Hidden).GetValue(AddIn);
+            ((ObvavoService)typeof(ThisAddInController).GetProperty("PsService", Hidden).GetValue(controller)).Disconnect();
+        }
     }
 }

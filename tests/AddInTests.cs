@@ -308,5 +308,137 @@ namespace Tests
                 }
             }
         }
+    
+
+        private static string Record(ObvaVoJob job, string item, string cell) => ObvaVoJob.Formula(job.Item(item), "Sheet1" + cell);
+
+        private static void Delete(AddInSession excel, string bar, string address)
+        {
+            excel.Select(address);
+            ((Microsoft.Office.Core.CommandBarButton)excel.Excel.CommandBars[bar].FindControl(Id: bar == "Row" ? 293 : 294)).Execute();
+        }
+
+        [Fact]
+        public void Job11_InsertedAndDeletedRowsAndColumnsShiftOrUnlinkTheLinks()
+        {
+            var (job, excel) = Bound("$B$3");
+            using (job)
+            using (excel)
+            {
+                excel.Select("$D$5");
+                excel.Click("Linear");
+
+                excel.Cell("1:1").Insert();
+                excel.Cell("A:A").Insert();
+                Assert.Equal(new[] { "$C$4", "$E$6" }, excel.SavedLinks.Tokens.Select(t => t.Range));
+                Assert.Equal("Item Name: New Area\nProperty: Qty", excel.Cell("$C$4").Comment.Text());
+
+                Delete(excel, "Row", "$C$4");
+                Assert.Equal(new[] { "$E$5" }, excel.SavedLinks.Tokens.Select(t => t.Range));
+                Assert.Null(Record(job, "New Area", "$B$3"));
+
+                Delete(excel, "Column", "$A$5");
+                Assert.Equal(new[] { "$D$5" }, excel.SavedLinks.Tokens.Select(t => t.Range));
+                Delete(excel, "Column", "$D$5");
+                Assert.Empty(excel.SavedLinks.Tokens);
+                Assert.Null(Record(job, "New Linear", "$D$5"));
+            }
+        }
+
+        [Fact]
+        public void Job11_TypingClearingCutCopyPasteAndDeletingASheetKeepTheLinksRight()
+        {
+            var (job, excel) = Bound("$B$3");
+            using (job)
+            using (excel)
+            {
+                excel.Select("$B$3").Formula = "7";
+                var area = excel.Cell("$B$3").Comment.Shape.AlternativeText.Replace("TokenGuid=", "");
+
+                excel.Select("$B$3").Cut();
+                excel.Select("$D$3");
+                excel.Excel.ActiveSheet.Paste();
+                Assert.Equal("$D$3", excel.SavedLinks.FindByTokenGuid(area).Range);
+                Assert.Equal(7.0, excel.Cell("$D$3").Value2);
+                Assert.Null(excel.Cell("$B$3").Comment);
+
+                excel.Select("$D$3").Copy();
+                excel.Select("$F$3");
+                excel.Excel.ActiveSheet.Paste();
+                excel.Excel.CutCopyMode = 0;
+                var copy = excel.SavedLinks.FindByCellAddress("$F$3", "Sheet1");
+                Assert.Equal(excel.SavedLinks.FindByTokenGuid(area).Path, copy.Path);
+                Assert.NotEqual(area, copy.TokenGuid);
+                Assert.Equal($"TokenGuid={copy.TokenGuid}", excel.Cell("$F$3").Comment.Shape.AlternativeText);
+
+                excel.Select("$F$3").ClearContents();
+                Assert.Null(excel.Cell("$F$3").Comment);
+                Assert.Null(Record(job, "New Area", "$F$3"));
+
+                excel.Excel.ActiveWorkbook.Sheets.Add();
+                excel.Select("$A$1");
+                excel.Click("Count");
+                Assert.NotNull(ObvaVoJob.Formula(job.Item("New Count"), "Sheet2$A$1"));
+                excel.Excel.ActiveSheet.Delete();
+                Assert.Null(ObvaVoJob.Formula(job.Item("New Count"), "Sheet2$A$1"));
+            }
+        }
+
+        [Fact]
+        public void Job12_ConnectingAnOldWorkbookConvertsItsNotesIntoLinksInACopy()
+        {
+            using (var job = new ObvaVoJob())
+            using (var excel = new AddInSession())
+            {
+                var file = Path.Combine(Folder, "Old.xls");
+                excel.Excel.Workbooks.Add();
+                excel.Cell("$C$5").Value2 = 3;
+                excel.Cell("$C$5").AddComment("Wall").Shape.AlternativeText = "Name=Wall\nDigitizerType=1";
+                excel.Excel.ActiveWorkbook.SaveAs(file);
+
+                using (var dialogs = new Dialogs(DialogResult.Yes, Dialogs.Click("Save"), DialogResult.OK))
+                {
+                    excel.Click("Connect");
+                    Assert.Equal(new[] { "Convert File Type", "Save As", "New Features Now Exist!" }, dialogs.Shown);
+                }
+
+                var converted = Path.Combine(Folder, "Old (Converted).xlsx");
+                Assert.Equal(converted, excel.Excel.ActiveWorkbook.FullName);
+                var saved = new Excel.Application().Workbooks.Open(converted);
+                string id = ((Microsoft.Office.Core.DocumentProperties)saved.CustomDocumentProperties).Cast<Microsoft.Office.Core.DocumentProperty>().Single(p => p.Name == "LinkedDataId").Value;
+                var token = SwiftTokens.FromXml(saved.CustomXMLParts.SelectByID(id).XML).Tokens.Single();
+                Assert.Equal(new[] { "Wall", "Linear", "$C$5" }, new[] { token.Name, token.DigitizerType, token.Range });
+            }
+        }
+
+        [Fact]
+        public void Job13_TheAddInFollowsJobClosingWorkbookClosingShutdownAndWindowChanges()
+        {
+            var (job, excel) = Bound("$B$3");
+            using (job)
+            {
+                using (excel)
+                {
+                    Assert.False(excel.MenuButton("Continue With Takeoff").Visible);
+                    excel.ForegroundChanged();
+                    Assert.True(excel.MenuButton("Continue With Takeoff").Visible);
+
+                    excel.Excel.ActiveWorkbook.Close();
+                    Assert.False(excel.Button("Disconnect").Enabled);
+                    Assert.False(excel.Button("Area").Enabled);
+                    Assert.Equal("True", ObvaVoJob.Formula(job.Read(), "ExcelWorkbookID"));
+                }
+                Assert.Null(ObvaVoJob.Formula(job.Read(), "ExcelWorkbookID"));
+
+                using (var again = new AddInSession())
+                {
+                    again.Excel.Workbooks.Add();
+                    Connect(again);
+                    new ObvaVo().CloseJob();
+                    Assert.Equal("Connect", again.Button("Connect").Label);
+                    Assert.Equal("ObvaVo", again.Ribbon.Tabs[1].Label);
+                }
+            }
+        }
     }
 }
