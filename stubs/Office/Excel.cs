@@ -326,6 +326,9 @@ namespace Microsoft.Office.Interop.Excel
         public RangeIndexer Range => new RangeIndexer(this);
         public XlRange Cells => new XlRange(this, 1, 1, XlRange.MaxRow, XlRange.MaxColumn);
         internal XlRange Selection { get; set; }
+
+        /// <summary>The cells from A1 to the last one that holds a value or a comment.</summary>
+        public XlRange UsedRange => new XlRange(this, 1, 1, CellMap.Keys.Select(k => k.Row).DefaultIfEmpty(1).Max(), CellMap.Keys.Select(k => k.Column).DefaultIfEmpty(1).Max());
         public Comments Comments => new Comments(CellMap.Values.Select(c => c.Comment).Where(c => c != null).ToList());
 
         public void Delete()
