@@ -98,6 +98,45 @@ namespace Tests
         }
 
         [Fact]
+        public void Job02_WithoutObvaVoRunningConnectFailsAndSaysSo()
+        {
+            using (new ObvaVoJob(running: false))
+            using (var excel = new AddInSession())
+            {
+                excel.Excel.Workbooks.Add();
+
+                using (var dialogs = new Dialogs(DialogResult.OK))
+                {
+                    excel.Click("Connect");
+                    Assert.Equal(new[] { "ObvaVo Connection Failure" }, dialogs.Shown);
+                }
+
+                Assert.Equal("ObvaVo", excel.Ribbon.Tabs[1].Label);
+            }
+        }
+
+        [Fact]
+        public void Job02_AWorkbookOfAnotherJobOffersThatJobAndThenAdoptsTheOpenOne()
+        {
+            using (var job = new ObvaVoJob())
+            using (var excel = new AddInSession())
+            {
+                excel.Excel.Workbooks.Add();
+                ((Microsoft.Office.Core.DocumentProperties)excel.Excel.ActiveWorkbook.CustomDocumentProperties)
+                    .Add("JobUniqueID", false, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "{another job}");
+
+                using (var dialogs = new Dialogs(DialogResult.Yes, DialogResult.Yes))
+                {
+                    excel.Click("Connect");
+                    Assert.Equal(new[] { "Open Linked Job", "Try Open Job" }, dialogs.Shown);
+                }
+
+                Assert.Equal("ObvaVo ◉", excel.Ribbon.Tabs[1].Label);
+                Assert.Equal((string)job.Read().Attribute("GUID"), excel.DocumentProperty("JobUniqueID"));
+            }
+        }
+
+        [Fact]
         public void Job03_AreaMakesAnItemAndBindsTheCellAskingFirstOnABoundCell()
         {
             using (var job = new ObvaVoJob())
@@ -242,6 +281,25 @@ namespace Tests
 
                 Assert.Equal("True", ObvaVoJob.Formula(job.Item("New Area"), "SwiftExcelLinkedItem"));
                 Assert.Equal((string)job.Item("New Area").Attribute("GUID"), excel.SavedLinks.Tokens.Single().Path);
+            }
+        }
+
+        [Fact]
+        public void Job08_AnUnsavedWorkbookIsNotExported()
+        {
+            var (job, excel) = Bound();
+            using (job)
+            using (excel)
+            {
+                excel.Cell("1:1").Insert();
+                excel.Select("$B$4");
+                using (var dialogs = new Dialogs(DialogResult.OK))
+                {
+                    excel.Click("Export to ObvaVo");
+                    Assert.Equal(new[] { "Unsaved Workbook" }, dialogs.Shown);
+                }
+
+                Assert.Null(ObvaVoJob.Formula(job.Item("New Area"), "SwiftExcelLinkedItem"));
             }
         }
 
