@@ -1,10 +1,9 @@
+// Stand-in for ObvaVo's type library ObvaVo9 (the takeoff program, which can't be had here): the
+// project's own declarations of it, implemented in ObvaVo.cs by an in-memory job kept in a file.
 using System;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
-
-// Stand-in for ObvaVo's type library ObvaVo9 (the takeoff program, which can't be had here): the
-// project's own declarations of it, implemented in ObvaVo.cs by an in-memory job kept in a file.
 
 namespace ObvaVo9
 {

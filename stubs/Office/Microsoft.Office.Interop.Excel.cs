@@ -1,3 +1,5 @@
+// Part of the Excel stand-in (Excel, a host program, can't be had here): the project's own
+// declarations of two of Excel's interfaces, implemented in Excel.cs by a plain in-memory Excel.
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -6,9 +8,6 @@ using System.Security.Permissions;
 using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Excel = Microsoft.Office.Interop.Excel;
-
-// Part of the Excel stand-in (Excel, a host program, can't be had here): the project's own
-// declarations of two of Excel's interfaces, implemented in Excel.cs by a plain in-memory Excel.
 
 namespace Microsoft.Office.Interop.Excel
 {
