@@ -23,8 +23,7 @@ namespace Tests
         {
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "job.xml"), JobFile, true);
             // A new ObvaVo run: nothing listens to its events yet.
-            foreach (var name in new[] { "JobClosed", "JobOpened" })
-                typeof(ObvaVo9.ObvaVo).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(ObvaVo9.ObvaVo).GetField("JobClosed", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Environment.SetEnvironmentVariable("OBVAVO_JOB", JobFile);
             if (!running) return;
             _process = Process.Start("bash", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "run-obvavo.sh"));

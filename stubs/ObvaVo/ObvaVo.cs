@@ -15,7 +15,6 @@ namespace ObvaVo9
     {
         private static XElement _job;
         private static event IObvaVoEvents_OnJobCloseEventHandler JobClosed;
-        private static event IObvaVoEvents_OnJobOpenEventHandler JobOpened;
 
         public ObvaVo()
         {
@@ -25,7 +24,6 @@ namespace ObvaVo9
         private static string JobFile => Environment.GetEnvironmentVariable("OBVAVO_JOB");
 
         public event IObvaVoEvents_OnJobCloseEventHandler OnJobClose { add => JobClosed += value; remove => JobClosed -= value; }
-        public event IObvaVoEvents_OnJobOpenEventHandler OnJobOpen { add => JobOpened += value; remove => JobOpened -= value; }
 
         public int Handle() => 0;
         public void BeginUpdate() { }
@@ -49,7 +47,6 @@ namespace ObvaVo9
             if (IsJobOpen()) return true;
             _job.SetAttributeValue("Open", true);
             Save();
-            JobOpened?.Invoke();
             return true;
         }
 

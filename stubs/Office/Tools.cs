@@ -121,7 +121,7 @@ namespace Microsoft.Office.Tools.Ribbon
         }
     }
 
-    public class RibbonBase : RibbonComponent, IRibbonExtension, IDisposable
+    public class RibbonBase : RibbonComponent, IRibbonExtension
     {
         public RibbonBase(RibbonFactory factory)
         {
@@ -137,7 +137,6 @@ namespace Microsoft.Office.Tools.Ribbon
         /// <summary>Every button of the ribbon's tabs.</summary>
         public IEnumerable<RibbonButton> Buttons => Tabs.SelectMany(t => t.Groups).SelectMany(g => g.Items);
 
-        public void Dispose() => Dispose(true);
         protected virtual void Dispose(bool disposing) { }
     }
 
