@@ -340,33 +340,36 @@ namespace Tests
             }
         }
 
+        /// <summary>The links a workbook file holds, read by another Excel.</summary>
+        private static SwiftTokens LinksIn(string file)
+        {
+            var saved = new Excel.Application().Workbooks.Open(file);
+            string id = ((Microsoft.Office.Core.DocumentProperties)saved.CustomDocumentProperties).Cast<Microsoft.Office.Core.DocumentProperty>().Single(p => p.Name == "LinkedDataId").Value;
+            return SwiftTokens.FromXml(saved.CustomXMLParts.SelectByID(id).XML);
+        }
+
         [Fact]
         public void Job10_SavingKeepsTheJobLinkAndCellLinksForTheNextOpening()
         {
             var file = Path.Combine(Folder, "Saved.xlsx");
             var (job, excel) = Bound();
             using (job)
+            using (excel)
             {
-                using (excel)
-                {
-                    excel.Excel.ActiveWorkbook.SaveAs(file);
-                    excel.Excel.ActiveWorkbook.Close();
-                    Assert.False(excel.Button("Disconnect").Enabled);
-                }
+                excel.Excel.ActiveWorkbook.SaveAs(file);
+                excel.Excel.ActiveWorkbook.Close();
+                Assert.False(excel.Button("Disconnect").Enabled);
 
-                using (var again = new AddInSession())
-                {
-                    again.Excel.Workbooks.Open(file);
-                    Connect(again);
-                    again.Select("$B$3");
+                excel.Excel.Workbooks.Open(file);
+                Connect(excel);
+                excel.Select("$B$3");
 
-                    Assert.Equal(new[] { "Sample Job", @"\Job" }, new[] { again.DocumentProperty("ObvaVoJobName"), again.DocumentProperty("ObvaVoJobGuid") });
-                    Assert.Equal("$B$3", again.SavedLinks.Tokens.Single().Range);
-                    Assert.True(again.Button("Continue With").Enabled);
-                }
+                Assert.Equal(new[] { "Sample Job", @"\Job" }, new[] { excel.DocumentProperty("ObvaVoJobName"), excel.DocumentProperty("ObvaVoJobGuid") });
+                Assert.True(excel.Button("Continue With").Enabled);
+                excel.Excel.ActiveWorkbook.Save();
+                Assert.Equal("$B$3", LinksIn(file).Tokens.Single().Range);
             }
         }
-    
 
         private static string Record(ObvaVoJob job, string item, string cell) => ObvaVoJob.Formula(job.Item(item), "Sheet1" + cell);
 
@@ -462,10 +465,10 @@ namespace Tests
 
                 var converted = Path.Combine(Folder, "Old (Converted).xlsx");
                 Assert.Equal(converted, excel.Excel.ActiveWorkbook.FullName);
-                var saved = new Excel.Application().Workbooks.Open(converted);
-                string id = ((Microsoft.Office.Core.DocumentProperties)saved.CustomDocumentProperties).Cast<Microsoft.Office.Core.DocumentProperty>().Single(p => p.Name == "LinkedDataId").Value;
-                var token = SwiftTokens.FromXml(saved.CustomXMLParts.SelectByID(id).XML).Tokens.Single();
+                var token = LinksIn(converted).Tokens.Single();
                 Assert.Equal(new[] { "Wall", "Linear", "$C$5" }, new[] { token.Name, token.DigitizerType, token.Range });
+                excel.Excel.ActiveWorkbook.Save();
+                Assert.Equal("$C$5", LinksIn(converted).Tokens.Single().Range);
             }
         }
 

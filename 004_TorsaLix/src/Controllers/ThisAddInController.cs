@@ -63,8 +63,10 @@ namespace TorsaLix.Controllers
         public void Activate(Workbook wb)
         {
             // Tokens from the previously active workbook are dropped before the menu reloads
-            // comments for the new one.
+            // comments for the new one; the connection is left first, so that the disconnect
+            // saves nothing into the workbook that has just become active.
             Comments.Tokens.Clear();
+            PsService.Disconnect();
             InitializeMenu();
         }
 
