@@ -36,7 +36,7 @@ namespace Tests
                 var service = new ExcelService(prepared, tokens);
                 service.LoadComments(false);
                 tokens.Add(new SwiftToken { Name = "Slab", PropertyName = "Qty", SheetName = "Sheet1", Range = "$A$1", Path = Slab, Value = "1250" });
-                service.SaveLinkedData("Sample Job", @"\Job");
+                service.SaveLinkedData("Sample Job", job.JobFile);
                 prepared.ActiveWorkbook.SaveAs(file);
 
                 using (var excel = new AddInSession())
@@ -73,7 +73,7 @@ namespace Tests
                 excel.Click("Disconnect");
                 Assert.Equal("ObvaVo", excel.Ribbon.Tabs[1].Label);
                 Assert.False(excel.Button("Area").Enabled);
-                Assert.Equal(new[] { "Sample Job", @"\Job" }, new[] { excel.DocumentProperty("ObvaVoJobName"), excel.DocumentProperty("ObvaVoJobGuid") });
+                Assert.Equal(new[] { "Sample Job", job.JobFile }, new[] { excel.DocumentProperty("ObvaVoJobName"), excel.DocumentProperty("ObvaVoJobGuid") });
             }
         }
 
@@ -183,13 +183,17 @@ namespace Tests
             using (job)
             using (excel)
             {
-                new ObvaVo().GetItem(@"\Job\Takeoff\New Area").SetPropertyFormula("Takeoff", "42");
+                // ObvaVo's user measures: another writer changes the job file.
+                var file = job.Read();
+                file.Descendants("Property").Single(p => (string)p.Attribute("Name") == "Takeoff" && (string)p.Parent.Attribute("Name") == "New Area").SetAttributeValue("Formula", "42");
+                file.Save(job.JobFile);
 
                 excel.Click("Continue With");
                 excel.Click("New Section");
 
                 Assert.Equal(42.0, excel.Cell("$B$3").Value2);
                 Assert.Equal(3, job.Item("New Area").Elements("Item").Count());
+                Assert.Equal("42", ObvaVoJob.Formula(job.Item("New Area"), "Takeoff"));
             }
         }
 
@@ -364,7 +368,7 @@ namespace Tests
                 Connect(excel);
                 excel.Select("$B$3");
 
-                Assert.Equal(new[] { "Sample Job", @"\Job" }, new[] { excel.DocumentProperty("ObvaVoJobName"), excel.DocumentProperty("ObvaVoJobGuid") });
+                Assert.Equal(new[] { "Sample Job", job.JobFile }, new[] { excel.DocumentProperty("ObvaVoJobName"), excel.DocumentProperty("ObvaVoJobGuid") });
                 Assert.True(excel.Button("Continue With").Enabled);
                 excel.Excel.ActiveWorkbook.Save();
                 Assert.Equal("$B$3", LinksIn(file).Tokens.Single().Range);
@@ -495,9 +499,18 @@ namespace Tests
                 {
                     again.Excel.Workbooks.Add();
                     Connect(again);
+                    again.Select("$B$3");
+                    again.Click("Area");
                     new ObvaVo().CloseJob();
                     Assert.Equal("Connect", again.Button("Connect").Label);
                     Assert.Equal("ObvaVo", again.Ribbon.Tabs[1].Label);
+
+                    using (var dialogs = new Dialogs(DialogResult.Yes))
+                    {
+                        Connect(again);
+                        Assert.Equal(new[] { "Open Linked Job" }, dialogs.Shown);
+                    }
+                    Assert.True((bool)job.Read().Attribute("Open"));
                 }
             }
         }

@@ -8,7 +8,8 @@ namespace Tests
     /// <summary>
     /// Answers the windows the code under test shows, in order, as a user would: a Windows Forms
     /// timer, started before the call, takes the last open form and sets its DialogResult (after
-    /// an action on the form, where one is given). Records the title of each window it answered.
+    /// an action on the form, where one is given), and cancels a window it has no answer for.
+    /// Records the title of each window it answered.
     /// </summary>
     public sealed class Dialogs : IDisposable
     {
@@ -22,9 +23,9 @@ namespace Tests
             _timer.Tick += (s, e) =>
             {
                 var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-                if (form == null || _answers.Count == 0) return;
+                if (form == null) return;
                 Shown.Add(form.Text);
-                var answer = _answers.Dequeue();
+                var answer = _answers.Count == 0 ? DialogResult.Cancel : _answers.Dequeue();
                 form.DialogResult = answer is Func<Form, DialogResult> act ? act(form) : (DialogResult)answer;
             };
             _timer.Start();

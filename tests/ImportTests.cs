@@ -40,7 +40,7 @@ namespace Tests
                 service.LoadComments(false);
                 Assert.Equal(new[] { (string)footing.Attribute("GUID"), (string)job.Item("Slab on grade").Attribute("GUID") },
                     savedTokens.Tokens.Select(t => t.Path));
-                Assert.Equal(new[] { "Sample Job", @"\Job" }, new[] { service.LinkedObvavoJobName, service.LinkedObvaVoPath });
+                Assert.Equal(new[] { "Sample Job", job.JobFile }, new[] { service.LinkedObvavoJobName, service.LinkedObvaVoPath });
             }
         }
     }

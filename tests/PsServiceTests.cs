@@ -76,13 +76,13 @@ namespace Tests
         {
             using (new ObvaVoJob(running: false))
                 Assert.False(new ObvavoService(new SwiftTokens()).Connect(""));
-            using (new ObvaVoJob())
+            using (var job = new ObvaVoJob())
             {
                 var service = new ObvavoService(new SwiftTokens());
                 Assert.True(service.Connect(""));
                 Assert.True(service.IsConnected);
                 Assert.Equal("Sample Job", service.ActiveJobName);
-                Assert.Equal(@"\Job", service.ActiveJobPath);
+                Assert.Equal(job.JobFile, service.ActiveJobPath);
                 Assert.Null(service.GetItemGuid(@"\Job\Takeoff\Nothing"));
             }
         }

@@ -1,7 +1,9 @@
 // Stand-in for ObvaVo (the takeoff program, a host that can't be had here): its automation object
 // with the open job as an item tree. The job is kept in the XML file named by the setting
-// OBVAVO_JOB (an environment variable): every instance in a process shares it, it is read when an
-// instance attaches and written after each change, so that other processes see the same job.
+// OBVAVO_JOB (an environment variable), and that file's full path is the job's path. Every instance
+// in a process shares it; it is read when an instance attaches, read again before an item is handed
+// out when another writer changed the file, and written after each change, so that other processes
+// see the same job.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,14 +16,17 @@ namespace ObvaVo9
     public class ObvaVo
     {
         private static XElement _job;
+        private static string _text;
         private static event IObvaVoEvents_OnJobCloseEventHandler JobClosed;
 
         public ObvaVo()
         {
-            _job = File.Exists(JobFile) ? XElement.Load(JobFile) : null;
+            Load();
         }
 
         private static string JobFile => Environment.GetEnvironmentVariable("OBVAVO_JOB");
+
+        internal static string JobPath => Path.GetFullPath(JobFile);
 
         public event IObvaVoEvents_OnJobCloseEventHandler OnJobClose { add => JobClosed += value; remove => JobClosed -= value; }
 
@@ -30,9 +35,14 @@ namespace ObvaVo9
         public void EndUpdate() { }
         public bool IsJobOpen() => _job != null && (bool?)_job.Attribute("Open") != false;
 
-        /// <summary>An item by its path (\Job\Takeoff\...) or by its GUID; null when there is none.</summary>
+        /// <summary>
+        /// An item by its path (\Job\Takeoff\...) or by its GUID; null when there is none. The job
+        /// file's path gives the job item even while the job is closed.
+        /// </summary>
         public Item GetItem(string pathOrGuid)
         {
+            if (File.Exists(JobFile) && File.ReadAllText(JobFile) != _text) Load();
+            if (_job != null && pathOrGuid == JobPath) return new Item(_job);
             if (!IsJobOpen() || string.IsNullOrEmpty(pathOrGuid)) return null;
             var names = pathOrGuid.Split(new[] { '\\' }, StringSplitOptions.RemoveEmptyEntries);
             if (names[0] == "Job")
@@ -73,9 +83,15 @@ namespace ObvaVo9
             section?.SetPropertyFormula("PageGUID", (string)_job.Attribute("Page") ?? string.Empty);
         }
 
+        private static void Load()
+        {
+            _text = File.Exists(JobFile) ? File.ReadAllText(JobFile) : null;
+            _job = _text == null ? null : XElement.Parse(_text);
+        }
+
         internal static void Save()
         {
-            if (_job != null && !string.IsNullOrEmpty(JobFile)) _job.Save(JobFile);
+            if (_job != null && !string.IsNullOrEmpty(JobFile)) File.WriteAllText(JobFile, _text = _job.ToString());
         }
     }
 
@@ -103,7 +119,9 @@ namespace ObvaVo9
 
         public string ItemType => (string)Element.Attribute("Type");
         public string GUID() => (string)Element.Attribute("GUID");
-        public string FullPath() => Element.Parent == null ? @"\Job" : Wrap(Element.Parent).FullPath() + @"\" + Name;
+        public string FullPath() => Element.Parent == null ? ObvaVo.JobPath : TreePath;
+
+        private string TreePath => Element.Parent == null ? @"\Job" : Wrap(Element.Parent).TreePath + @"\" + Name;
         public Item ParentItem() => Wrap(Element.Parent);
         public int ChildCount() => Children.Count();
         public bool HasChildren() => Children.Any();
