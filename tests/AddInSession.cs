@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools.Excel;
 using Microsoft.Office.Tools.Ribbon;
@@ -56,12 +57,9 @@ namespace Tests
         /// <summary>The links the workbook holds.</summary>
         public SwiftTokens SavedLinks => SwiftTokens.FromXml(Excel.ActiveWorkbook.CustomXMLParts.SelectByID(DocumentProperty("LinkedDataId"))?.XML);
 
-        /// <summary>What Windows does when the foreground window changes.</summary>
-        public void ForegroundChanged()
-        {
-            var listeners = typeof(ThisAddIn).GetProperty("WindowListeners", Hidden).GetValue(AddIn);
-            listeners.GetType().GetMethod("EventCallback", Hidden).Invoke(listeners, new object[] { IntPtr.Zero, 3u, IntPtr.Zero, 0, 0, 0, 0 });
-        }
+        /// <summary>The user switching windows: user32's stand-in calls the foreground hook back.</summary>
+        [DllImport("user32.dll")]
+        public static extern void ForegroundChanged();
 
         /// <summary>Excel shuts down; its process ends, and the add-in's ObvaVo connection with it.</summary>
         public void Dispose()

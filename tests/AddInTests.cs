@@ -49,7 +49,7 @@ namespace Tests
                     Assert.True(excel.Button("Connect").Enabled);
                     Assert.False(excel.Button("Area").Enabled);
                     Assert.False(excel.MenuButton("Continue With Takeoff").Visible);
-                    excel.ForegroundChanged();
+                    AddInSession.ForegroundChanged();
                     Assert.True(excel.MenuButton("Continue With Takeoff").Visible);
                     Assert.True(excel.MenuButton("Go to Page").Enabled);
                 }
@@ -430,13 +430,14 @@ namespace Tests
                 excel.Select("$D$3").Copy();
                 excel.Select("$F$3");
                 excel.Excel.ActiveSheet.Paste();
-                excel.Excel.CutCopyMode = 0;
                 var copy = excel.SavedLinks.FindByCellAddress("$F$3", "Sheet1");
                 Assert.Equal(excel.SavedLinks.FindByTokenGuid(area).Path, copy.Path);
                 Assert.NotEqual(area, copy.TokenGuid);
                 Assert.Equal($"TokenGuid={copy.TokenGuid}", excel.Cell("$F$3").Comment.Shape.AlternativeText);
 
+                // The first edit after a copy still goes the paste way; typing or clearing ends the copy.
                 excel.Select("$F$3").ClearContents();
+                excel.Cell("$F$3").ClearContents();
                 Assert.Null(excel.Cell("$F$3").Comment);
                 Assert.Null(Record(job, "New Area", "$F$3"));
 
@@ -485,7 +486,7 @@ namespace Tests
                 using (excel)
                 {
                     Assert.False(excel.MenuButton("Continue With Takeoff").Visible);
-                    excel.ForegroundChanged();
+                    AddInSession.ForegroundChanged();
                     Assert.True(excel.MenuButton("Continue With Takeoff").Visible);
 
                     excel.Excel.ActiveWorkbook.Close();

@@ -1,9 +1,11 @@
 // Stand-in for Excel's own program (Excel can't be had here), as one short example: it creates the
 // Excel stand-in, loads the add-in as Excel loads it (by its registered class), and reads typed
-// commands, each a user's act in Excel; "closejob" is ObvaVo's user closing the job. The add-in's
-// prompts and forms are its real windows.
+// commands, each a user's act in Excel; "focus" is the user coming back to Excel from another
+// window, "closejob" is ObvaVo's user closing the job. The add-in's prompts and forms are its real
+// windows.
 using System;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Microsoft.Office.Core;
 using Microsoft.Office.Tools;
 using Microsoft.Office.Tools.Excel;
@@ -15,7 +17,11 @@ namespace ExcelHost
     public static class Program
     {
         private const string Help = "new | open PATH | select A1 | type TEXT | clear | copy | cut | paste | insert row|column | " +
-            "delete row|column | sheet add|delete | ribbon [LABEL] | menu [CAPTION] | save | saveas PATH | close | show | closejob | quit";
+            "delete row|column | sheet add|delete | ribbon [LABEL] | menu [CAPTION] | focus | save | saveas PATH | close | show | closejob | quit";
+
+        /// <summary>The user switching windows (user32's stand-in calls the foreground hook).</summary>
+        [DllImport("user32.dll")]
+        private static extern void ForegroundChanged();
 
         [STAThread]
         public static void Main()
@@ -79,6 +85,7 @@ namespace ExcelHost
                         if (argument == string.Empty) Console.WriteLine($"{button.Caption}{(button.Enabled ? "" : " (disabled)")}");
                         else button.Execute();
                     break;
+                case "focus": ForegroundChanged(); break;
                 case "save": excel.ActiveWorkbook.Save(); break;
                 case "saveas": excel.ActiveWorkbook.SaveAs(argument); break;
                 case "close": excel.ActiveWorkbook.Close(); break;

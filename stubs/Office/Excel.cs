@@ -2,8 +2,9 @@
 // members of Microsoft.Office.Interop.Excel that the project calls. Workbooks open from and save to
 // an XML file of the stand-in's own, whose extension gives the FileFormat. As in Excel, inserting
 // or deleting rows and columns moves cells and comments, paste copies value and comment (a cut also
-// clears the source), and what a user does (typing through Formula, ClearContents, Paste, Insert,
-// Delete, the command bars' buttons, opening, saving and closing) raises the Application's events.
+// clears the source), typing or clearing ends a pending copy or cut, and what a user does (typing
+// through Formula, ClearContents, Paste, Insert, Delete, the command bars' buttons, opening, saving
+// and closing) raises the Application's events.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -458,13 +459,17 @@ namespace Microsoft.Office.Interop.Excel
 
         public void set_Value(object RangeValueDataType, object RHS) => Value2 = RHS;
 
-        /// <summary>What typing does: a number or text in each cell (empty text clears it), then SheetChange.</summary>
+        /// <summary>
+        /// What typing does: a number or text in each cell (empty text clears it), the end of a
+        /// pending copy or cut, then SheetChange.
+        /// </summary>
         public string Formula
         {
             get => Convert.ToString(Value2);
             set
             {
                 foreach (XlRange cell in Cells) cell.Value2 = double.TryParse(value, out var number) ? number : (object)value;
+                Application.CutCopyMode = 0;
                 Application.OnSheetChange(this);
             }
         }
