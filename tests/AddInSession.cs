@@ -51,11 +51,17 @@ namespace Tests
             return Cell(address);
         }
 
-        public string DocumentProperty(string name) =>
-            ((DocumentProperties)Excel.ActiveWorkbook.CustomDocumentProperties).Cast<DocumentProperty>().FirstOrDefault(p => p.Name == name)?.Value;
+        public string DocumentProperty(string name) => DocumentProperty(Excel.ActiveWorkbook, name);
 
-        /// <summary>The links the workbook holds.</summary>
-        public SwiftTokens SavedLinks => SwiftTokens.FromXml(Excel.ActiveWorkbook.CustomXMLParts.SelectByID(DocumentProperty("LinkedDataId"))?.XML);
+        private static string DocumentProperty(Excel.Workbook workbook, string name) =>
+            ((DocumentProperties)workbook.CustomDocumentProperties).Cast<DocumentProperty>().FirstOrDefault(p => p.Name == name)?.Value;
+
+        /// <summary>The links the active workbook holds.</summary>
+        public SwiftTokens SavedLinks => LinksIn(Excel.ActiveWorkbook);
+
+        /// <summary>The links a workbook holds.</summary>
+        public static SwiftTokens LinksIn(Excel.Workbook workbook) =>
+            SwiftTokens.FromXml(workbook.CustomXMLParts.SelectByID(DocumentProperty(workbook, "LinkedDataId"))?.XML);
 
         /// <summary>The user switching windows: user32's stand-in calls the foreground hook back.</summary>
         [DllImport("user32.dll")]

@@ -345,12 +345,7 @@ namespace Tests
         }
 
         /// <summary>The links a workbook file holds, read by another Excel.</summary>
-        private static SwiftTokens LinksIn(string file)
-        {
-            var saved = new Excel.Application().Workbooks.Open(file);
-            string id = ((Microsoft.Office.Core.DocumentProperties)saved.CustomDocumentProperties).Cast<Microsoft.Office.Core.DocumentProperty>().Single(p => p.Name == "LinkedDataId").Value;
-            return SwiftTokens.FromXml(saved.CustomXMLParts.SelectByID(id).XML);
-        }
+        private static SwiftTokens LinksIn(string file) => AddInSession.LinksIn(new Excel.Application().Workbooks.Open(file));
 
         [Fact]
         public void Job10_SavingKeepsTheJobLinkAndCellLinksForTheNextOpening()
