@@ -88,15 +88,22 @@ namespace Tests
             Assert.Null(_service.ActiveCellToken);
         }
 
+        private void OpenAsOldWorkbook(string file)
+        {
+            _excel.ActiveWorkbook.SaveAs(file);
+            _excel.ActiveWorkbook.Close();
+            _excel.Workbooks.Open(file);
+        }
+
         [Fact]
         public void AnOldWorkbooksNotesBecomeLinksInAConvertedCopy()
         {
             var file = Path.Combine(Folder, "Legacy.xls");
             Cell("$C$5").Value2 = 3;
-            Cell("$C$5").AddComment("Wall").Shape.AlternativeText = "Name=Wall\nDigitizerType=2\nColor=255\nFolder=Walls";
-            _excel.ActiveWorkbook.SaveAs(file);
-            _excel.ActiveWorkbook.Close();
-            _excel.Workbooks.Open(file);
+            Cell("$C$5").AddComment("Wall").Shape.AlternativeText = "Name=Wall\nDigitizerType=2\nColor=255\nFolder=Walls\nDescription=H=3\n";
+            _excel.ActiveWorkbook.Sheets.Add();
+            Cell("$AB$7").AddComment("Door").Shape.AlternativeText = "Name=Door";
+            OpenAsOldWorkbook(file);
 
             using (var dialogs = new Dialogs(DialogResult.Yes, Dialogs.Click("Save"), DialogResult.OK))
             {
@@ -105,13 +112,39 @@ namespace Tests
                 Assert.Equal("New Features Now Exist!", dialogs.Shown[2]);
             }
 
-            var token = _tokens.Tokens.Single();
-            Assert.Equal(new[] { "Wall", "Segment", "$C$5", "Walls", "Qty", "[Takeoff]" },
-                new[] { token.Name, token.DigitizerType, token.Range, token.TargetFolder, token.PropertyName, token.PropertyFormula });
+            var token = _tokens.Tokens.Single(t => t.Name == "Wall");
+            Assert.Equal(new[] { "Segment", "$C$5", "Walls", "Qty", "[Takeoff]", "H=3", "Sheet1" },
+                new[] { token.DigitizerType, token.Range, token.TargetFolder, token.PropertyName, token.PropertyFormula, token.Description, token.SheetName });
             Assert.Equal(new[] { 3, 5 }, token.Coords);
+            var door = _tokens.Tokens.Single(t => t.Name == "Door");
+            Assert.Equal(new[] { "Sheet2", "$AB$7" }, new[] { door.SheetName, door.Range });
+            Assert.Equal(new[] { 28, 7 }, door.Coords);
+            Assert.True(_excel.DisplayAlerts);
             Assert.Equal(Path.Combine(Folder, "Legacy (Converted).xlsx"), _excel.ActiveWorkbook.FullName);
             Assert.True(File.Exists(_excel.ActiveWorkbook.FullName));
             Assert.Equal(string.Empty, Cell("$C$5").Comment.Shape.AlternativeText);
+        }
+
+        [Fact]
+        public void ACancelledConversionSavesNothingAndSetsTheAlertsBack()
+        {
+            OpenAsOldWorkbook(Path.Combine(Folder, "Kept.xls"));
+
+            using (new Dialogs(DialogResult.Yes, DialogResult.Cancel))
+                Assert.True(_service.LoadComments(true));
+
+            Assert.Equal(Path.Combine(Folder, "Kept.xls"), _excel.ActiveWorkbook.FullName);
+            Assert.True(_excel.DisplayAlerts);
+        }
+
+        [Fact]
+        public void ClearSelectionSelectsTheActiveCellAgainOnAnyRow()
+        {
+            Cell("$B$20000").Select();
+
+            _service.ClearSelection(true);
+
+            Assert.Equal("$B$20000", _excel.ActiveCell.get_Address());
         }
     }
 }

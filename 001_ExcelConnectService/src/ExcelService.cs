@@ -328,8 +328,9 @@ namespace ExcelConnectService
             if(LinkedData.Any())
                 Comments.Tokens = LinkedData;
 
-            // Each call adds another handler to the same collection when no linked data replaced
-            // it, and UpdateComments then runs more than once per change.
+            // The handler is taken off first, so a collection that no linked data replaced keeps
+            // only one, and UpdateComments runs once per change.
+            Comments.Tokens.CollectionChanged -= Tokens_CollectionChanged;
             Comments.Tokens.CollectionChanged += Tokens_CollectionChanged;
 
             return true;
@@ -347,9 +348,8 @@ namespace ExcelConnectService
                 ExcelApp.CutCopyMode = XlCutCopyMode.xlCopy;
 
             Range cell = ExcelApp.ActiveCell;
-            // Cells takes the row first, so this passes the column as the row. Selecting another
-            // cell and then coming back drops the marching-ants selection.
-            ActiveWorkSheet.Cells[cell.Column, (cell.Row + 1)].Select();
+            // Selecting the cell below and then coming back drops the marching-ants selection.
+            ActiveWorkSheet.Cells[(cell.Row + 1), cell.Column].Select();
 
             Range range = ((_Worksheet)ActiveWorkSheet).Range[cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1], 
                 Type.Missing];

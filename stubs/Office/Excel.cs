@@ -430,7 +430,10 @@ namespace Microsoft.Office.Interop.Excel
         public XlRange Cells => this;
         public XlRange EntireRow => new XlRange(Worksheet, Row, 1, _lastRow, MaxColumn);
         public XlRange EntireColumn => new XlRange(Worksheet, 1, Column, MaxRow, _lastColumn);
-        public XlRange this[int RowIndex, int ColumnIndex] => new XlRange(Worksheet, Row + RowIndex - 1, Column + ColumnIndex - 1, Row + RowIndex - 1, Column + ColumnIndex - 1);
+        /// <summary>A cell relative to this range; one beyond the sheet's last row or column throws, as in Excel.</summary>
+        public XlRange this[int RowIndex, int ColumnIndex] => Row + RowIndex - 1 > MaxRow || Column + ColumnIndex - 1 > MaxColumn
+            ? throw new COMException("No cell at row " + (Row + RowIndex - 1) + ", column " + (Column + ColumnIndex - 1))
+            : new XlRange(Worksheet, Row + RowIndex - 1, Column + ColumnIndex - 1, Row + RowIndex - 1, Column + ColumnIndex - 1);
         public RangeAddress Address => new RangeAddress(this);
         private bool WholeRows => Column == 1 && _lastColumn == MaxColumn;
         private bool WholeColumns => Row == 1 && _lastRow == MaxRow;

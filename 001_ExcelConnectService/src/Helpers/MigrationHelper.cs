@@ -59,9 +59,9 @@ namespace ExcelConnectService.Helpers
 
             if (!string.IsNullOrEmpty(extension))
             {
-                // Replace removes every occurrence of the extension text, not just the trailing
-                // one, so a folder or name containing it is altered too.
-                fileName = fileName.Replace(extension, "") + " (Converted)";
+                // Only the trailing extension is removed, so a folder or name containing its text
+                // stays as it is.
+                fileName = fileName.Remove(fileName.Length - extension.Length) + " (Converted)";
             }
             else
             {
@@ -72,8 +72,9 @@ namespace ExcelConnectService.Helpers
             var newFileExtension = GetNewFileExtension(fileTypeToSave);
 
             // Turning off the compatibility check and alerts keeps SaveAs from stopping on prompts
-            // about features or overwriting.
+            // about features or overwriting; the alerts are set back as they were afterwards.
             activeWorkbook.CheckCompatibility = false;
+            var displayAlerts = excelApp.DisplayAlerts;
             excelApp.DisplayAlerts = false;
 
             // GetSaveAsFilename returns the chosen path as a string, or the boolean false when the
@@ -82,7 +83,11 @@ namespace ExcelConnectService.Helpers
 
             // The dynamic result is only treated as a boolean when it is not a string, so a cancel
             // returns before anything is saved.
-            if (!saveFileName.GetType().Name.Equals("String") && !saveFileName) return;
+            if (!saveFileName.GetType().Name.Equals("String") && !saveFileName)
+            {
+                excelApp.DisplayAlerts = displayAlerts;
+                return;
+            }
 
             activeWorkbook.SaveAs(saveFileName, fileTypeToSave);
 
@@ -94,6 +99,7 @@ namespace ExcelConnectService.Helpers
                 excelApp.Workbooks.Open(saveFileName);
             }
 
+            excelApp.DisplayAlerts = displayAlerts;
             ShowAcknowledgeMessage(false);
         }
         
@@ -113,9 +119,9 @@ namespace ExcelConnectService.Helpers
                 case XlFileFormat.xlOpenXMLTemplate:
                     return "Excel Template, *.xltx";
                 case XlFileFormat.xlOpenXMLTemplateMacroEnabled:
-                    return "Excel Macro-Enabled Template, *.xltxm";
+                    return "Excel Macro-Enabled Template, *.xltm";
                 case XlFileFormat.xlOpenXMLWorkbookMacroEnabled:
-                    return "Excel Macro-Enabled Workbook, **.xlsxm";
+                    return "Excel Macro-Enabled Workbook, *.xlsm";
                 default:
                     return "Excel Workbook, *.xlsx";
             }
@@ -161,20 +167,21 @@ namespace ExcelConnectService.Helpers
             {
                 var address = comment.Parent.Address;
                 var alternativeText = comment.Shape.AlternativeText;
-                // A line without '=' throws on value[1], and a repeated key throws in
-                // ToDictionary; empty text yields null and the note is skipped.
+                // Lines without '=' are skipped, and a value keeps any '=' of its own; a repeated
+                // key throws in ToDictionary. Text without pairs is no link and the note is skipped.
                 var properties = (!string.IsNullOrEmpty(alternativeText) ? alternativeText.Split('\n') : null)?.Select(l => l.Trim())
-                    .Select(property => property.Split('='))
+                    .Where(l => l.Contains("="))
+                    .Select(property => property.Split(new[] { '=' }, 2))
                     .ToDictionary(key => key[0], value => value[1]);
 
-                if (properties == null) continue;
+                if (properties == null || properties.Count == 0) continue;
 
                 // Add throws if the text already carried a Range key.
                 properties.Add("Range", address);
 
 
-                // The sheet name falls back to the active sheet, not the sheet that owns the note.
-                var newToken = CreateNewTokenFromComment(activeWorkbook.ActiveSheet, properties);
+                // The sheet name falls back to the sheet that holds the note.
+                var newToken = CreateNewTokenFromComment(comment.Parent.Worksheet, properties);
 
                 tokens.Add(newToken);
                 if (comment.Shape != null)
@@ -188,8 +195,8 @@ namespace ExcelConnectService.Helpers
         {
             var oldStyleComments = new List<Comment>();
 
-            // Cast to Worksheet throws if the workbook holds chart sheets.
-            foreach (var worksheet in activeWorkbook.Sheets.Cast<Worksheet>().Where(worksheet => worksheet.Comments.Count > 0))
+            // Chart sheets hold no cell notes and are passed over.
+            foreach (var worksheet in activeWorkbook.Sheets.OfType<Worksheet>().Where(worksheet => worksheet.Comments.Count > 0))
             {
                 foreach (var comment in worksheet.Comments.Cast<Comment>())
                 {
@@ -245,14 +252,14 @@ namespace ExcelConnectService.Helpers
         }
 
         /// <summary>
-        /// Uses the first run of digits as the row and the first letter's code modulo 32 as the
-        /// column; for "$C$5" this gives column 67 % 32 = 3, row 5. Only the first letter counts,
-        /// so "AB" maps like "A".
+        /// Uses the first run of digits as the row and the letters, each letter's code modulo 32 in
+        /// base 26, as the column; for "$C$5" this gives column 67 % 32 = 3, row 5, and "AB" gives
+        /// 1 * 26 + 2 = 28.
         /// </summary>
         private static int[] GetCoordinatesFromAddress(string address)
         {
             var row = int.Parse(Regex.Match(address, @"\d+").Value);
-            var column = (int)Regex.Match(address, @"[a-zA-Z]+").Value.FirstOrDefault() % 32;
+            var column = Regex.Match(address, @"[a-zA-Z]+").Value.Aggregate(0, (letters, c) => letters * 26 + c % 32);
 
             return new[] { column, row };
         }
