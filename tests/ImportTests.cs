@@ -43,5 +43,22 @@ namespace Tests
                 Assert.Equal(new[] { "Sample Job", job.JobFile }, new[] { service.LinkedObvavoJobName, service.LinkedObvaVoPath });
             }
         }
+
+        [Fact]
+        public void AnOldOrMacroEnabledFileIsSavedAsTheOpenXmlWorkbookOfItsKind()
+        {
+            using (new ObvaVoJob())
+                foreach (var (extension, saved) in new[] { (".xls", ".xlsx"), (".xltm", ".xlsm") })
+                {
+                    var file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + extension);
+                    var excel = new Excel.Application();
+                    excel.Workbooks.Add();
+                    excel.ActiveWorkbook.SaveAs(file);
+
+                    new ExcelImport.ExcelImport(null, null).Import(file);
+
+                    Assert.True(File.Exists(Path.ChangeExtension(file, saved)), extension);
+                }
+        }
     }
 }

@@ -25,13 +25,22 @@ namespace ExcelImport
 
         public ImportService(string filePath)
         {
-            // Starts a separate Excel process that is closed and quit after saving.
+            // Starts a separate Excel process that is closed and quit after saving, or when the
+            // file can't be opened.
             Excel = new Microsoft.Office.Interop.Excel.Application();
             Obvavo = new ObvaVo();
             // Overwritten below by the workbook opened from filePath.
             ActiveWorkbook = Excel.ActiveWorkbook;
             var workbooks = Excel.Workbooks;
-            ActiveWorkbook = workbooks.Open(filePath);
+            try
+            {
+                ActiveWorkbook = workbooks.Open(filePath);
+            }
+            catch
+            {
+                Excel.Quit();
+                throw;
+            }
             workbooks[ActiveWorkbook.Name].Activate();
             FilePath = filePath;
         }
@@ -129,8 +138,18 @@ namespace ExcelImport
             // Tokens come from XML stored in the workbook by an earlier save; progressForm is not
             // used.
             var swiftTokens = new SwiftTokens { Tokens = LinkedData };
-            WriteTokensToObvavo(swiftTokens);
-            SaveExcelFile(swiftTokens);
+            try
+            {
+                WriteTokensToObvavo(swiftTokens);
+                SaveExcelFile(swiftTokens);
+            }
+            finally
+            {
+                // Excel is closed even when the writing or the save fails, so no hidden instance is
+                // left running.
+                Excel.Workbooks.Close();
+                Excel.Quit();
+            }
         }
 
         #endregion //////////////////////////////////////
@@ -251,29 +270,13 @@ namespace ExcelImport
             SaveLinkedData(tokens, psJobName, psJobPath);
 
 
-            // Set Excel File Path
-            if (FilePath.Contains(".xlt"))
-            {
-                // A template is saved as a workbook, for example "Bid.xltx" becomes "Bid.xlsx".
-                FilePath = FilePath.Replace(".xltx", ".xlsx");
-            }
-            if (FilePath.Contains(".xltxm"))
-            {
-                FilePath = FilePath.Replace(".xltxm", ".xlsxm");
-            }
-            
+            // Set Excel File Path: a template or an old format is saved as an Open XML workbook,
+            // macro-enabled when the file was, for example "Bid.xltx" or "Bid.xls" becomes
+            // "Bid.xlsx" and "Bid.xltm" becomes "Bid.xlsm".
+            var macroEnabled = FilePath.EndsWith(".xlsm") || FilePath.EndsWith(".xltm");
+            FilePath = Path.ChangeExtension(FilePath, macroEnabled ? ".xlsm" : ".xlsx");
 
-            try
-            {
-                // Always saved in the plain Open XML workbook format.
-                ActiveWorkbook.SaveAs(FilePath, XlFileFormat.xlOpenXMLWorkbook);
-            }
-            finally
-            {
-                // Excel is closed even when the save fails, so no hidden instance is left running.
-                Excel.Workbooks.Close();
-                Excel.Quit();
-            }
+            ActiveWorkbook.SaveAs(FilePath, macroEnabled ? XlFileFormat.xlOpenXMLWorkbookMacroEnabled : XlFileFormat.xlOpenXMLWorkbook);
         }
 
         private void SaveLinkedData(SwiftTokens tokens, string jobName, string jobPath)

@@ -49,15 +49,16 @@ namespace ExcelImport
                         return;
 
                     ShowProgressPanel();
-                    // The import runs on a worker thread; Join blocks the UI thread until it ends,
-                    // after which the progress form is closed.
+                    // The import runs on a worker thread; the UI thread keeps handling the progress
+                    // form's messages until it ends, after which the progress form is closed.
                     var importThread = new Thread(() =>
                     {
                         var importService = new ImportService(filePath);
                         importService.ImportToObvaVo(ProgressForm);
                     });
                     importThread.Start();
-                    importThread.Join();
+                    while (!importThread.Join(50))
+                        Application.DoEvents();
                     ProgressForm.Close();
                     break;
             }
