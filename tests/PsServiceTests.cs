@@ -138,12 +138,14 @@ namespace Tests
 
                 var pages = service.GetPagesFromComment(new SwiftToken { Path = Slab });
                 service.GoToPage(pages["Level 2"]);
+                service.GetItemById(@"\Job\Takeoff").NewItem("Count", "Doors");
                 var takeoff = service.ActiveJobModel.Single();
 
                 Assert.Equal(new[] { "Level 2" }, pages.Keys);
                 Assert.Equal("{A2000000-0000-4000-8000-000000000002}", (string)job.Read().Attribute("Page"));
                 Assert.Equal("Takeoff", takeoff.Name);
-                Assert.Equal(new[] { "Slab" }, takeoff.ChildModels.Select(m => m.Name));
+                Assert.Equal(new[] { "Slab", "Doors" }, takeoff.ChildModels.Select(m => m.Name));
+                Assert.Equal(new[] { "Area", "Count" }, takeoff.ChildModels.Select(m => m.Type));
                 Assert.Equal(takeoff.Id, takeoff.ChildModels[0].ParentId);
             }
         }

@@ -34,18 +34,11 @@ namespace PsService.Controllers
         // Ids are assigned in pre-order, so a parent's Id is always lower than its children's.
         model.Id = ModelIndex++;
         model.ParentId = parentId;
-        // Items without children keep "Folder" as their Type, because only items with children
-        // reach the derived type below.
         model.Type = "Folder";
         models.Add(model);
       }
 
       if (model == null)
-      {
-        return;
-      }
-
-      if (!itm.HasChildren())
       {
         return;
       }
@@ -60,6 +53,13 @@ namespace PsService.Controllers
       }
 
       model.Type = digType;
+
+      // Items without children, such as a takeoff item with no takeoff yet, end here with their
+      // type set.
+      if (!itm.HasChildren())
+      {
+        return;
+      }
 
       for (int i = 0, count = itm.ChildCount(); i < count; i++)
       {
