@@ -9,7 +9,6 @@ using PsService;
 using PsTokenService;
 using TorsaLix.Controllers;
 using TorsaLix;
-using TorsaLix.Menus;
 using Excel = Microsoft.Office.Interop.Excel;
 
 namespace Tests
@@ -23,8 +22,6 @@ namespace Tests
 
         public AddInSession()
         {
-            // A new Excel process loads the add-in afresh, so its static state starts anew.
-            typeof(ViewExcelContextMenu).GetProperty("PopUpButtonCount", Hidden).SetValue(null, 0);
             AddIn = new ThisAddIn(new ApplicationFactory(Excel), null);
             AddIn.Load();
         }

@@ -137,6 +137,27 @@ namespace Tests
         }
 
         [Fact]
+        public void Job02_KeepingTheLinkOfAJobThatIsNotFoundLeavesTheWorkbookDisconnected()
+        {
+            using (new ObvaVoJob())
+            using (var excel = new AddInSession())
+            {
+                excel.Excel.Workbooks.Add();
+                ((Microsoft.Office.Core.DocumentProperties)excel.Excel.ActiveWorkbook.CustomDocumentProperties)
+                    .Add("JobUniqueID", false, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "{another job}");
+
+                using (var dialogs = new Dialogs(DialogResult.Yes, DialogResult.No))
+                {
+                    excel.Click("Connect");
+                    Assert.Equal(new[] { "Open Linked Job", "Try Open Job" }, dialogs.Shown);
+                }
+
+                Assert.Equal("ObvaVo", excel.Ribbon.Tabs[1].Label);
+                Assert.Equal("{another job}", excel.DocumentProperty("JobUniqueID"));
+            }
+        }
+
+        [Fact]
         public void Job03_AreaMakesAnItemAndBindsTheCellAskingFirstOnABoundCell()
         {
             using (var job = new ObvaVoJob())
@@ -422,6 +443,12 @@ namespace Tests
                 Assert.Equal(7.0, excel.Cell("$D$3").Value2);
                 Assert.Null(excel.Cell("$B$3").Comment);
 
+                excel.Select("$D$3").Cut();
+                excel.Select("$E$3");
+                excel.Select("$D$3");
+                excel.Excel.ActiveSheet.Paste();
+                Assert.Equal("$D$3", excel.SavedLinks.FindByTokenGuid(area)?.Range);
+
                 excel.Select("$D$3").Copy();
                 excel.Select("$F$3");
                 excel.Excel.ActiveSheet.Paste();
@@ -437,6 +464,9 @@ namespace Tests
                 Assert.Null(Record(job, "New Area", "$F$3"));
 
                 excel.Excel.ActiveWorkbook.Sheets.Add();
+                // Clearing Sheet2's D3 leaves the link of Sheet1's D3, recorded on its item at B3.
+                excel.Select("$D$3").ClearContents();
+                Assert.Contains($"TokenGuid={area}", Record(job, "New Area", "$B$3"));
                 excel.Select("$A$1");
                 excel.Click("Count");
                 Assert.NotNull(ObvaVoJob.Formula(job.Item("New Count"), "Sheet2$A$1"));
@@ -507,6 +537,10 @@ namespace Tests
                         Assert.Equal(new[] { "Open Linked Job" }, dialogs.Shown);
                     }
                     Assert.True((bool)job.Read().Attribute("Open"));
+
+                    again.Excel.ActiveWorkbook.Close();
+                    new ObvaVo().CloseJob();
+                    Assert.False(again.Button("Area").Enabled);
                 }
             }
         }

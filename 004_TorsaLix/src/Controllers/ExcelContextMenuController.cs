@@ -561,14 +561,14 @@ namespace TorsaLix.Controllers
             {
                 case DialogResult.Yes:
                     // A null guid means the linked path was not found. Declining to remove the
-                    // link returns true without connecting.
+                    // link keeps it and returns false without connecting.
                     var itemGuid = ObvavoService.GetItemGuid(ExcelService.LinkedObvaVoPath);
                     if (itemGuid == null)
                     {
                         if (MessageBox.Show(Resources.CouldNotConnectRemoveLink, "Try Open Job",
                                 MessageBoxButtons.YesNo) != DialogResult.Yes)
                         {
-                            return true;
+                            return false;
                         }
                         // Accepting clears the job id, and Connect is still attempted with the
                         // null guid.

@@ -47,7 +47,9 @@ namespace TorsaLix.Controllers
 
         private void PsService_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == "JobClosed")
+            // With no workbook open there is nothing to reload; the next workbook's activation
+            // resets the menu.
+            if (e.PropertyName == "JobClosed" && ExcelService.ActiveWorkbook != null)
             {
                 InitializeMenu();
             }
@@ -136,12 +138,13 @@ namespace TorsaLix.Controllers
                     string range = cell.get_Address();
                     // The token GUID is read from the comment shape's alternative text with its
                     // "TokenGuid=" prefix stripped; any link on the destination cell is removed
-                    // before the source token is moved or copied there.
+                    // before the source token is moved or copied there, unless it is the cut token
+                    // itself, pasted back onto its own cell.
                     string tokenGuid = cell.Comment?.Shape?.AlternativeText?.Replace("TokenGuid=", "");
                     SwiftToken tokenByGuid = Comments.FindByTokenGuid(tokenGuid);
                     SwiftToken moveToken = Comments.FindByCellAddress(range, cell.Worksheet.Name);
 
-                    if (moveToken != null)
+                    if (moveToken != null && !(ExcelService.IsCutting && moveToken == tokenByGuid))
                     {
                         Comments.Delete(moveToken);
                         PsService.RemoveCommentFromItem(moveToken.Path, moveToken.TokenGuid);
@@ -199,9 +202,9 @@ namespace TorsaLix.Controllers
                 }
 
                 string tokenGuid = cell.Comment?.Shape?.AlternativeText?.Replace("TokenGuid=", "");
-                // Templates and comments without a GUID fall back to lookup by address, always on
-                // "Sheet1".
-                SwiftToken token = (ExcelService.IsExcelWorkbookTemplate || string.IsNullOrEmpty(tokenGuid)) ? Comments.FindByCellAddress(cell.get_Address(), "Sheet1") : Comments.FindByTokenGuid(tokenGuid);
+                // Templates and comments without a GUID fall back to lookup by address, on the
+                // cell's own sheet.
+                SwiftToken token = (ExcelService.IsExcelWorkbookTemplate || string.IsNullOrEmpty(tokenGuid)) ? Comments.FindByCellAddress(cell.get_Address(), cell.Worksheet.Name) : Comments.FindByTokenGuid(tokenGuid);
                 if (token != null)
                 {
                     Comments.Delete(token);

@@ -46,7 +46,7 @@ namespace TorsaLix.Menus
         CommandBarButton _deleteCellButton;
         CommandBarPopup _obvavoMenu;
 
-        private static int PopUpButtonCount { get; set; }
+        private int PopUpButtonCount { get; set; }
 
         #endregion
 
@@ -130,11 +130,9 @@ namespace TorsaLix.Menus
 
             _unlinkButton.BeginGroup = true;
             _selectExistingItemButton.BeginGroup = true;
-            // PopUpButtonCount is static and incremented on every popup creation, so the control
-            // index shifts with each menu built in the process. The ++ here also increments the
-            // counter a second time. With one popup created, the count goes 1 to 2 and separates
-            // Controls[2], the control after the new popup at position 1.
-            ContextMenu.Controls[++PopUpButtonCount].BeginGroup = true;
+            // PopUpButtonCount counts the popups this menu created at the top of the cell menu, so
+            // with one popup at position 1 this separates Controls[2], the control after it.
+            ContextMenu.Controls[PopUpButtonCount + 1].BeginGroup = true;
         }
 
         private CommandBarPopup GetParentButton()
