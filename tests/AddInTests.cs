@@ -115,8 +115,10 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void Job02_AWorkbookOfAnotherJobOffersThatJobAndThenAdoptsTheOpenOne()
+        [Theory]
+        [InlineData(DialogResult.Yes, "ObvaVo ◉")]
+        [InlineData(DialogResult.No, "ObvaVo")]
+        public void Job02_AWorkbookOfAnotherJobOffersThatJobAndAdoptsTheOpenOneOnlyWhenItsLinkIsRemoved(DialogResult removeLink, string tab)
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -125,35 +127,14 @@ namespace Tests
                 ((Microsoft.Office.Core.DocumentProperties)excel.Excel.ActiveWorkbook.CustomDocumentProperties)
                     .Add("JobUniqueID", false, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "{another job}");
 
-                using (var dialogs = new Dialogs(DialogResult.Yes, DialogResult.Yes))
+                using (var dialogs = new Dialogs(DialogResult.Yes, removeLink))
                 {
                     excel.Click("Connect");
                     Assert.Equal(new[] { "Open Linked Job", "Try Open Job" }, dialogs.Shown);
                 }
 
-                Assert.Equal("ObvaVo ◉", excel.Ribbon.Tabs[1].Label);
-                Assert.Equal((string)job.Read().Attribute("GUID"), excel.DocumentProperty("JobUniqueID"));
-            }
-        }
-
-        [Fact]
-        public void Job02_KeepingTheLinkOfAJobThatIsNotFoundLeavesTheWorkbookDisconnected()
-        {
-            using (new ObvaVoJob())
-            using (var excel = new AddInSession())
-            {
-                excel.Excel.Workbooks.Add();
-                ((Microsoft.Office.Core.DocumentProperties)excel.Excel.ActiveWorkbook.CustomDocumentProperties)
-                    .Add("JobUniqueID", false, Microsoft.Office.Core.MsoDocProperties.msoPropertyTypeString, "{another job}");
-
-                using (var dialogs = new Dialogs(DialogResult.Yes, DialogResult.No))
-                {
-                    excel.Click("Connect");
-                    Assert.Equal(new[] { "Open Linked Job", "Try Open Job" }, dialogs.Shown);
-                }
-
-                Assert.Equal("ObvaVo", excel.Ribbon.Tabs[1].Label);
-                Assert.Equal("{another job}", excel.DocumentProperty("JobUniqueID"));
+                Assert.Equal(tab, excel.Ribbon.Tabs[1].Label);
+                Assert.Equal(removeLink == DialogResult.Yes ? (string)job.Read().Attribute("GUID") : "{another job}", excel.DocumentProperty("JobUniqueID"));
             }
         }
 
