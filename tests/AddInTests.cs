@@ -333,6 +333,7 @@ namespace Tests
                     excel.Click("Linear");
                     Assert.Equal(new[] { "Template Linear Item" }, dialogs.Shown);
                 }
+                excel.Select("$B$2").Formula = "101";
                 excel.Select("$B$2").Formula = "Footing B";
                 excel.Excel.ActiveWorkbook.Save();
                 excel.Excel.ActiveWorkbook.Close();

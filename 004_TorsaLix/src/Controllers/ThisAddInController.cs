@@ -372,7 +372,7 @@ namespace TorsaLix.Controllers
 
             foreach (SwiftToken token in Comments.FindAllFromCell(target.get_Address()))
             {
-                ExcelService.UpdatedCellReference(target.Value2, token.PropertyName, sh, token.Range, token.TokenGuid);
+                ExcelService.UpdatedCellReference(target.Value2?.ToString(), token.PropertyName, sh, token.Range, token.TokenGuid);
             }
 
             ContextMenuController.IsDeletingCell = false;
