@@ -34,7 +34,6 @@ namespace PsService.Controllers
         // Ids are assigned in pre-order, so a parent's Id is always lower than its children's.
         model.Id = ModelIndex++;
         model.ParentId = parentId;
-        model.Type = "Folder";
         models.Add(model);
       }
 
