@@ -133,7 +133,7 @@ namespace ExcelConnectService
             // The address is resolved on the active sheet, not on the sheet argument, so the
             // coordinates are only right when the two are the same. Coords holds the column first,
             // then the row.
-            var range = ((_Worksheet)ActiveWorkSheet).Range[address];
+            var range = ActiveWorkSheet.Range[address];
             token.Coords[0] = range.Column;
             token.Coords[1] = range.Row;
         }
@@ -145,7 +145,7 @@ namespace ExcelConnectService
 
             // The cell keeps a "TokenGuid=<guid>" tag in its comment's alternative text.
             // RemoveCellComment relies on that tag to tell bound comments from the user's own.
-            var cell = ((_Worksheet)sheet).Range[address];
+            var cell = sheet.Range[address];
 
             if (cell.Comment == null)
             {
@@ -163,10 +163,10 @@ namespace ExcelConnectService
         /// <param name="cell">Excel cell with Comment attached</param>
         public void RemoveCellComment(Range cell)
         {
-            var shape = cell?.Comment?.Shape?.AlternativeText;
+            var alternativeText = cell?.Comment?.Shape?.AlternativeText;
             // Only comments tagged by UpdateCellComment are cleared, and other cell comments are
             // left in place.
-            if (shape != null && shape.Contains("TokenGuid"))
+            if (alternativeText != null && alternativeText.Contains("TokenGuid"))
                 cell.ClearComments();
         }
         
@@ -232,8 +232,8 @@ namespace ExcelConnectService
             {
                 //Remove old custom xml part 
                 ActiveWorkbook.CustomXMLParts.SelectByID(LinkedDataId).Delete();
-                var newRow = ActiveWorkbook.CustomXMLParts.Add(Comments.ToXml());
-                LinkedDataId = newRow.Id;
+                var newPart = ActiveWorkbook.CustomXMLParts.Add(Comments.ToXml());
+                LinkedDataId = newPart.Id;
             }
         }
 
@@ -260,7 +260,7 @@ namespace ExcelConnectService
                     return;
                 }
 
-                var range = ((_Worksheet)ws).Range[token.Range];
+                var range = ws.Range[token.Range];
 
                 UpdateCellComment(token.Name, token.PropertyName, ws, token.Range, token.TokenGuid);
 
@@ -351,7 +351,7 @@ namespace ExcelConnectService
             // Selecting the cell below and then coming back drops the marching-ants selection.
             ActiveWorkSheet.Cells[(cell.Row + 1), cell.Column].Select();
 
-            Range range = ((_Worksheet)ActiveWorkSheet).Range[cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1], 
+            Range range = ActiveWorkSheet.Range[cell.Address[Type.Missing, Type.Missing, XlReferenceStyle.xlA1], 
                 Type.Missing];
 
             range.Select();

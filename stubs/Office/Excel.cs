@@ -272,11 +272,6 @@ namespace Microsoft.Office.Interop.Excel
         public IEnumerator GetEnumerator() => _sheets.GetEnumerator();
     }
 
-    public interface _Worksheet
-    {
-        RangeIndexer Range { get; }
-    }
-
     /// <summary>Worksheet.Range[Cell1, Cell2]: an address such as "$B$3", "B3:C4", "3:4" or "C:D".</summary>
     public class RangeIndexer
     {
@@ -310,7 +305,7 @@ namespace Microsoft.Office.Interop.Excel
         public Comment Comment;
     }
 
-    public class Worksheet : _Worksheet
+    public class Worksheet
     {
         internal Dictionary<(int Row, int Column), Cell> CellMap = new Dictionary<(int, int), Cell>();
 
