@@ -112,8 +112,7 @@ namespace ExcelImport
                 
             // An absent property yields an empty string, which SaveLinkedData treats as no part
             // stored yet.
-            var output = prop == null ? string.Empty : prop.Value;
-            return output;
+            return prop == null ? string.Empty : prop.Value;
         }
 
         private void SetDocumentProperty(string propertyName, string value)
@@ -208,13 +207,11 @@ namespace ExcelImport
             {
                 // Only direct children of Takeoff are searched; the folder is created on first use
                 // and reused after that.
-                var folder = FindFolder(parentItem, token.TargetFolder) ?? parentItem.NewItem(ImportConstants.Folder, token.TargetFolder);
-                parentItem = folder;
+                parentItem = FindFolder(parentItem, token.TargetFolder) ?? parentItem.NewItem(ImportConstants.Folder, token.TargetFolder);
             }
 
-            var itemTypeString = token.DigitizerType;
             // DigitizerType is passed as the item type name.
-            targetItem = parentItem.NewItem(itemTypeString, token.Name);
+            targetItem = parentItem.NewItem(token.DigitizerType, token.Name);
             token.Path = targetItem.GUID();
             WriteItemProperties(targetItem, token);
             WriteItemExcelProperties(targetItem, token);
@@ -263,7 +260,7 @@ namespace ExcelImport
         private void SaveExcelFile(SwiftTokens tokens)
         {
             // Get Planwift Job Name
-            string psJobName = ((ObvaVo9.IItem) Obvavo.GetItem(@"\Job")).GetPropertyResultAsString("Name", "");
+            string psJobName = Obvavo.GetItem(@"\Job").GetPropertyResultAsString("Name", "");
             string psJobPath = Obvavo.GetItem(@"Job").FullPath();
 
             // Done before SaveAs so the job link and token XML are written into the saved file.

@@ -101,7 +101,6 @@ namespace PsService.Controllers
 
     public PsPropertyModel GetPropertyModel(string itmGuid)
     {
-      var item = Obvavo.GetItem(itmGuid);
       return Obvavo.GetItem(itmGuid).ToPropertyModel();
     }
 
@@ -113,7 +112,7 @@ namespace PsService.Controllers
       try
       {
         Obvavo.BeginUpdate();
-        for (int i = 0, len = count; i < len; i++)
+        for (int i = 0; i < count; i++)
         {
           names.Add(itm.get_PropertyItem(i).Name);
         }

@@ -19,11 +19,9 @@ namespace PsService.Helpers
 
         public static string ToDelphiColor(this Color color)
         {
-            var color2 = Color.FromArgb(color.ToArgb());
-            var alpha = color2.A.ToString("X2"); // Not used.
-            var red = color2.R.ToString("X2");
-            var green = color2.G.ToString("X2");
-            var blue = color2.B.ToString("X2");
+            var red = color.R.ToString("X2");
+            var green = color.G.ToString("X2");
+            var blue = color.B.ToString("X2");
             // The bytes are reordered blue, green, red and returned as decimal, so pure red (R=FF,
             // G=00, B=00) gives "0000FF", which is "255".
             return Convert.ToString(Convert.ToInt32(blue + green + red, 16));
