@@ -48,7 +48,7 @@ namespace PsTokenService
         /// </summary>
         public List<SwiftToken> FindAllFromCell(string address) => Tokens.Where(x => x.FromCellAddress == address).ToList();
 
-        public IEnumerable<SwiftToken> FindAllTokensForSheet(string sheetName) => Tokens.Where(x => x.SheetName == sheetName).ToList();
+        public List<SwiftToken> FindAllTokensForSheet(string sheetName) => Tokens.Where(x => x.SheetName == sheetName).ToList();
 
         public List<SwiftToken> FindByGroupId(string group) => Tokens.Where(x => x.Group == group).ToList();
 

@@ -394,11 +394,9 @@ namespace TorsaLix.Controllers
 
         public void SheetBeforeDelete(Excel.Worksheet sheet)
         {
-            Excel.Worksheet deletedWorksheet = sheet;
-
             // Every token on the sheet is unlinked before Excel removes it, because their cells no
             // longer exist afterwards.
-            var allTokensInChange = Comments.FindAllTokensForSheet(deletedWorksheet.Name) as List<SwiftToken>;
+            var allTokensInChange = Comments.FindAllTokensForSheet(sheet.Name);
 
             if (allTokensInChange.Count == 0)
             {
