@@ -39,7 +39,7 @@ namespace TorsaLix.Controllers
             ObvavoService = psService;
             ExcelService = excelService;
 
-            var cmenu = new ViewExcelContextMenu(this);
+            new ViewExcelContextMenu(this);
             // This runs after the menu is built. It returns early when the Takeoff popup cannot be
             // found.
             SetParentEnabledButton();
@@ -99,7 +99,7 @@ namespace TorsaLix.Controllers
         private SwiftTokens STokens => ExcelService.Comments;
 
         private CommandBarControl TakeoffPopup =>
-            (ExcelService.FindControl(Resources.ObvavoTakeoff));
+            ExcelService.FindControl(Resources.ObvavoTakeoff);
 
         public CommandBar ContextMenu => ExcelService.ContextMenu;
         public CommandBar RowCommandBar => ExcelService.RowContextMenu;
@@ -161,8 +161,7 @@ namespace TorsaLix.Controllers
             // The token list is cleared afterwards.
             foreach (var t in STokens.Tokens)
             {
-                var itemPath = t.Path;
-                ObvavoService.RemoveCommentFromItem(itemPath, t.TokenGuid);
+                ObvavoService.RemoveCommentFromItem(t.Path, t.TokenGuid);
             }
             STokens.Tokens.Clear();
             SetConnectButtonValue(false);
@@ -475,12 +474,12 @@ namespace TorsaLix.Controllers
                     ExcelService.JobGuid = ObvavoService.ActiveJobGuid;
                     return true;
                 }
-                var dso = MessageBox.Show(Resources.JobHasAlreadyBeenConnected, "Reset the job link",
+                var result = MessageBox.Show(Resources.JobHasAlreadyBeenConnected, "Reset the job link",
                     MessageBoxButtons.YesNo);
 
                 // Yes only clears the job's connection mark. Both answers return false, so the
                 // user has to connect again.
-                if (dso == DialogResult.Yes)
+                if (result == DialogResult.Yes)
                 {
                     ObvavoService.SetJobConnectionStatus(false);
                     return false;
@@ -489,16 +488,14 @@ namespace TorsaLix.Controllers
             }
 
             //the linked wb id does not match the connected job's stored wb id
+            // On success the workbook adopts the open job's id and data is synced.
+            if (!TryOpenLinkedJob())
             {
-                // On success the workbook adopts the open job's id and data is synced.
-                if (!TryOpenLinkedJob())
-                {
-                    return false;
-                }
-                ExcelService.JobGuid = ObvavoService.ActiveJobGuid;
-                ObvavoService.SyncData();
-                return true;
+                return false;
             }
+            ExcelService.JobGuid = ObvavoService.ActiveJobGuid;
+            ObvavoService.SyncData();
+            return true;
         }
 
         private void ConnectServices()

@@ -11,13 +11,13 @@ namespace TorsaLix.Helpers
         /// Only these two service types are brought forward. Any other T does nothing, as does a
         /// null reference of either type.
         /// </summary>
-        public static void BringToFront<T>(this T type) where T : class 
+        public static void BringToFront<T>(this T service) where T : class 
         {
             if (typeof(T) == typeof(ObvavoService))
-                (type as ObvavoService)?.SendObvaVoToFront();
+                (service as ObvavoService)?.SendObvaVoToFront();
 
             if (typeof(T) == typeof(ExcelService))
-                (type as ExcelService)?.SendExcelToFront();
+                (service as ExcelService)?.SendExcelToFront();
         }
     }
 
@@ -46,7 +46,7 @@ namespace TorsaLix.Helpers
             // The zero flags mean out-of-context, for all processes and threads, and the callback
             // runs on this thread's message loop.
             _winHook = SetWinEventHook(EventSystemForeground,
-                EventSystemForeground, IntPtr.Zero, _listener, 0, 0, 0);
+                EventSystemForeground, IntPtr.Zero, _listener, 0, 0, WineventOutofcontext);
         }
 
         public void StopListeningForWindowChanges()
