@@ -11,7 +11,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 namespace Tests
 {
     /// <summary>
-    /// The add-in's jobs, each from ThisAddIn on the Excel and ObvaVo stand-ins, as a user does them.
+    /// What the add-in does, each run from ThisAddIn on the Excel and ObvaVo stand-ins as a user does it.
     /// </summary>
     public class AddInTests
     {
@@ -25,7 +25,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job01_StartShowsTheRibbonAndMenuAndLoadsTheWorkbooksLinks()
+        public void StartShowsTheRibbonAndMenuAndLoadsTheWorkbooksLinks()
         {
             using (var job = new ObvaVoJob())
             {
@@ -57,7 +57,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_ConnectLinksTheWorkbookToTheOpenJobAndDisconnectSavesTheLink()
+        public void ConnectLinksTheWorkbookToTheOpenJobAndDisconnectSavesTheLink()
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -78,7 +78,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_AJobConnectedToAnotherWorkbookAsksToResetItsLink()
+        public void AJobConnectedToAnotherWorkbookAsksToResetItsLink()
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -98,7 +98,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job02_WithoutObvaVoRunningConnectFailsAndSaysSo()
+        public void WithoutObvaVoRunningConnectFailsAndSaysSo()
         {
             using (new ObvaVoJob(running: false))
             using (var excel = new AddInSession())
@@ -118,7 +118,7 @@ namespace Tests
         [Theory]
         [InlineData(DialogResult.Yes, "ObvaVo ◉")]
         [InlineData(DialogResult.No, "ObvaVo")]
-        public void Job02_AWorkbookOfAnotherJobOffersThatJobAndAdoptsTheOpenOneOnlyWhenItsLinkIsRemoved(DialogResult removeLink, string tab)
+        public void AWorkbookOfAnotherJobOffersThatJobAndAdoptsTheOpenOneOnlyWhenItsLinkIsRemoved(DialogResult removeLink, string tab)
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -139,7 +139,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job03_AreaMakesAnItemAndBindsTheCellAskingFirstOnABoundCell()
+        public void AreaMakesAnItemAndBindsTheCellAskingFirstOnABoundCell()
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -179,7 +179,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job04_ContinueWithGoesOnWithTheCellsItemAndRefreshesItsCells()
+        public void ContinueWithGoesOnWithTheCellsItemAndRefreshesItsCells()
         {
             var (job, excel) = Bound();
             using (job)
@@ -200,7 +200,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job05_GoToPageShowsTheChosenPageThatHoldsTheTakeoff()
+        public void GoToPageShowsTheChosenPageThatHoldsTheTakeoff()
         {
             var (job, excel) = Bound();
             using (job)
@@ -225,7 +225,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job06_SelectExistingItemBindsTheChosenItemAndProperty()
+        public void SelectExistingItemBindsTheChosenItemAndProperty()
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -250,7 +250,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job07_UnlinkAsksTwiceThenTakesTheLinksFromItemsAndWorkbook()
+        public void UnlinkAsksTwiceThenTakesTheLinksFromItemsAndWorkbook()
         {
             var (job, excel) = Bound();
             using (job)
@@ -274,7 +274,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_ExportWritesEveryTokenIntoTheJob()
+        public void ExportWritesEveryTokenIntoTheJob()
         {
             var (job, excel) = Bound();
             using (job)
@@ -291,7 +291,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job08_AnUnsavedWorkbookIsNotExported()
+        public void AnUnsavedWorkbookIsNotExported()
         {
             var (job, excel) = Bound();
             using (job)
@@ -310,7 +310,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job09_TemplateDesignBindsATemplateItemThatSavingKeeps()
+        public void TemplateDesignBindsATemplateItemThatSavingKeeps()
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -351,7 +351,7 @@ namespace Tests
         private static SwiftTokens LinksIn(string file) => AddInSession.LinksIn(new Excel.Application().Workbooks.Open(file));
 
         [Fact]
-        public void Job10_SavingKeepsTheJobLinkAndCellLinksForTheNextOpening()
+        public void SavingKeepsTheJobLinkAndCellLinksForTheNextOpening()
         {
             var file = Path.Combine(Folder, "Saved.xlsx");
             var (job, excel) = Bound();
@@ -382,7 +382,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_InsertedAndDeletedRowsAndColumnsShiftOrUnlinkTheLinks()
+        public void InsertedAndDeletedRowsAndColumnsShiftOrUnlinkTheLinks()
         {
             var (job, excel) = Bound("$B$3");
             using (job)
@@ -409,7 +409,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job11_TypingClearingCutCopyPasteAndDeletingASheetKeepTheLinksRight()
+        public void TypingClearingCutCopyPasteAndDeletingASheetKeepTheLinksRight()
         {
             var (job, excel) = Bound("$B$3");
             using (job)
@@ -458,7 +458,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job12_ConnectingAnOldWorkbookConvertsItsNotesIntoLinksInACopy()
+        public void ConnectingAnOldWorkbookConvertsItsNotesIntoLinksInACopy()
         {
             using (var job = new ObvaVoJob())
             using (var excel = new AddInSession())
@@ -485,7 +485,7 @@ namespace Tests
         }
 
         [Fact]
-        public void Job13_TheAddInFollowsJobClosingWorkbookClosingShutdownAndWindowChanges()
+        public void TheAddInFollowsJobClosingWorkbookClosingShutdownAndWindowChanges()
         {
             var (job, excel) = Bound("$B$3");
             using (job)
