@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.Linq;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using ExcelConnectService.Properties;
 using ExcelConnectService.Helpers;
@@ -299,20 +298,7 @@ namespace ExcelConnectService
 
         public void UpdateCellCoordinates(SwiftToken token)
         {
-            var cellRange = token.Range;
-
-            //We don't have a specific separator as we are only getting Letters and Numbers
-
-            //Getting Row Address
-            var row = int.Parse(Regex.Match(cellRange, @"\d+").Value);
-
-            //Getting Column Address
-            var letters = Regex.Match(cellRange, @"[a-zA-Z]+").Value;
-            var letter = 0;
-            foreach (var c in letters)
-                letter = letter * 26 + c % 32;
-
-            token.Coords = new[] { letter, row };
+            token.Coords = MigrationHelper.GetCoordinatesFromAddress(token.Range);
         }
 
         public bool LoadComments(bool showConvertDialog)

@@ -256,7 +256,7 @@ namespace ExcelConnectService.Helpers
         /// base 26, as the column; for "$C$5" this gives column 67 % 32 = 3, row 5, and "AB" gives
         /// 1 * 26 + 2 = 28.
         /// </summary>
-        private static int[] GetCoordinatesFromAddress(string address)
+        internal static int[] GetCoordinatesFromAddress(string address)
         {
             var row = int.Parse(Regex.Match(address, @"\d+").Value);
             var column = Regex.Match(address, @"[a-zA-Z]+").Value.Aggregate(0, (letters, c) => letters * 26 + c % 32);
