@@ -138,13 +138,20 @@ namespace TorsaLix.Controllers
                     string range = cell.get_Address();
                     // The token GUID is read from the comment shape's alternative text with its
                     // "TokenGuid=" prefix stripped; any link on the destination cell is removed
-                    // before the source token is moved or copied there, unless it is the cut token
-                    // itself, pasted back onto its own cell.
+                    // before the source token is moved or copied there.
                     string tokenGuid = cell.Comment?.Shape?.AlternativeText?.Replace("TokenGuid=", "");
                     SwiftToken tokenByGuid = Comments.FindByTokenGuid(tokenGuid);
+
+                    // A cut pasted back onto its own cell and sheet is skipped so the token keeps
+                    // its address and its link.
+                    if (ExcelService.IsCutting && tokenByGuid?.Range == range && tokenByGuid.SheetName == cell.Worksheet.Name)
+                    {
+                        continue;
+                    }
+
                     SwiftToken moveToken = Comments.FindByCellAddress(range, cell.Worksheet.Name);
 
-                    if (moveToken != null && !(ExcelService.IsCutting && moveToken == tokenByGuid))
+                    if (moveToken != null)
                     {
                         Comments.Delete(moveToken);
                         PsService.RemoveCommentFromItem(moveToken.Path, moveToken.TokenGuid);
@@ -154,13 +161,6 @@ namespace TorsaLix.Controllers
                     {
                         if (ExcelService.IsCutting)
                         {
-                            // A cut pasted back onto its own cell and sheet is skipped so the
-                            // token keeps its address.
-                            if (tokenByGuid.Range == range && tokenByGuid.SheetName == cell.Worksheet.Name)
-                            {
-                                continue;
-                            }
-
                             tokenByGuid.Range = range;
                             var selectedItemRange = ExcelService.ActiveWorkSheet.Range[range];
                             tokenByGuid.SheetName = cell.Worksheet.Name;
